@@ -1,0 +1,38 @@
+namespace Webradio2.Fonts {
+	using System;
+	using System.IO;
+	using System.Drawing;
+	using System.Drawing.Text;
+	
+	class RadioFont {
+		readonly PrivateFontCollection pfc = new PrivateFontCollection();
+		
+		/// <summary>
+		/// Reads the embedded font into a byte array and adds it to the collection from pinned
+		/// memory.
+		/// </summary>
+		unsafe void LoadFont() {
+			Stream inp = this.GetType().Assembly.GetManifestResourceStream("Webradio2.Fonts.Anonymous.ttf");
+			byte[] inpbuf = new byte[inp.Length];
+			inp.Read(inpbuf, 0, (int)inp.Length);
+			inp.Close();
+			fixed (byte* pFontData = inpbuf) {
+				//loads the font from buffer stream
+				pfc.AddMemoryFont((IntPtr)pFontData, inpbuf.Length);
+			}
+		}
+
+		public Font GetMemFont(int size, FontStyle style) {
+			// The font loads on first use, and every later call reuses the first family.
+			if(pfc.Families.Length < 1)
+				LoadFont();
+			return new Font(pfc.Families[0], (float)size, style);
+		}
+		
+		public Font GetMemFont(int size) {
+			if(pfc.Families.Length < 1)
+				LoadFont();
+			return new Font(pfc.Families[0], (float)size);
+		}
+	}
+}
