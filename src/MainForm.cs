@@ -452,8 +452,7 @@ namespace Webradio2
 			}
 			set
 			{
-                // The stored value is the negation of the one passed in.
-                frmEQ.EQRunning = !value;
+                frmEQ.EQRunning = value;
 			}
 		}
 

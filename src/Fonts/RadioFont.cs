@@ -26,13 +26,28 @@ namespace Webradio2.Fonts {
 			// The font loads on first use, and every later call reuses the first family.
 			if(pfc.Families.Length < 1)
 				LoadFont();
-			return new Font(pfc.Families[0], (float)size, style);
+			return NewFont(size, style);
 		}
 		
 		public Font GetMemFont(int size) {
 			if(pfc.Families.Length < 1)
 				LoadFont();
-			return new Font(pfc.Families[0], (float)size);
+			return NewFont(size, FontStyle.Regular);
+		}
+
+		/// <summary>
+		/// Mono's GDI+ (libgdiplus) cannot measure a font of a private collection and throws
+		/// FontFamilyNotFound; there the font is taken by its family name, which fontconfig finds
+		/// when the start command points FONTCONFIG_FILE at the project's fonts.conf.
+		/// </summary>
+		Font NewFont(int size, FontStyle style) {
+			Font font = new Font(pfc.Families[0], (float)size, style);
+			try {
+				font.GetHeight();
+				return font;
+			} catch(ArgumentException) {
+				return new Font(pfc.Families[0].Name, (float)size, style);
+			}
 		}
 	}
 }

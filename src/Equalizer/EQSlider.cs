@@ -1,0 +1,254 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Webradio2.Equalizer
+{
+	/// <summary>
+	/// A vertical slider that draws itself: a track of BarWidth pixels and a thumb. Value runs from
+	/// 0 (bottom) to 100 (top). With ShowProgress the track below the thumb is filled.
+	/// Mouse click and drag, the mouse wheel and the Up/Down (PageUp/PageDown) keys change it.
+	/// </summary>
+	[DefaultEvent("ValueChanged")]
+	[DefaultProperty("Value")]
+	public class EQSlider : Control
+	{
+		public const int Minimum = 0;
+		public const int Maximum = 100;
+		private const int ThumbHeight = 7;
+
+		private int value = 50;
+		private int barWidth = 6;
+		private bool showProgress = true;
+		private bool dragging;
+
+		/// <summary>
+		/// Raised whenever Value changes, by the user or from code.
+		/// </summary>
+		public event EventHandler ValueChanged;
+
+		public EQSlider()
+		{
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
+				| ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+			TabStop = true;
+		}
+
+		protected override Size DefaultSize
+		{
+			get { return new Size(20, 100); }
+		}
+
+		[Category("Behavior"), DefaultValue(50)]
+		public int Value
+		{
+			get
+			{
+				return value;
+			}
+			set
+			{
+				int v = Math.Max(Minimum, Math.Min(Maximum, value));
+				if (v == this.value)
+					return;
+				this.value = v;
+				Invalidate();
+				OnValueChanged(EventArgs.Empty);
+			}
+		}
+
+		[Category("Appearance"), DefaultValue(6)]
+		public int BarWidth
+		{
+			get
+			{
+				return barWidth;
+			}
+			set
+			{
+				barWidth = Math.Max(1, value);
+				Invalidate();
+			}
+		}
+
+		[Category("Appearance"), DefaultValue(true)]
+		public bool ShowProgress
+		{
+			get
+			{
+				return showProgress;
+			}
+			set
+			{
+				showProgress = value;
+				Invalidate();
+			}
+		}
+
+		protected virtual void OnValueChanged(EventArgs e)
+		{
+			EventHandler handler = ValueChanged;
+			if (handler != null)
+				handler(this, e);
+		}
+
+		#region Geometry
+
+		private int TrackTop
+		{
+			get { return ThumbHeight / 2; }
+		}
+
+		private int TrackRange
+		{
+			get { return Math.Max(1, Height - ThumbHeight); }
+		}
+
+		private int ThumbCenterY
+		{
+			get { return TrackTop + (Maximum - value) * TrackRange / Maximum; }
+		}
+
+		private int ValueFromY(int y)
+		{
+			double v = Maximum - (double)(y - TrackTop) * Maximum / TrackRange;
+			return (int)Math.Round(Math.Max(Minimum, Math.Min(Maximum, v)));
+		}
+
+		#endregion Geometry
+
+		#region Painting
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			g.Clear(BackColor);
+
+			int barX = (Width - barWidth) / 2;
+			int thumbY = ThumbCenterY;
+			Rectangle track = new Rectangle(barX, TrackTop, barWidth - 1, TrackRange);
+
+			using (Brush trackBrush = new SolidBrush(Enabled ? SystemColors.ControlDark : SystemColors.ControlLight))
+				g.FillRectangle(trackBrush, track);
+			if (showProgress && thumbY < track.Bottom)
+			{
+				Color fill = Enabled ? SystemColors.Highlight : SystemColors.GrayText;
+				using (Brush progressBrush = new SolidBrush(fill))
+					g.FillRectangle(progressBrush, barX, thumbY, barWidth - 1, track.Bottom - thumbY);
+			}
+			using (Pen trackPen = new Pen(Enabled ? SystemColors.ControlDarkDark : SystemColors.ControlDark))
+				g.DrawRectangle(trackPen, track);
+
+			Rectangle thumb = new Rectangle(1, thumbY - ThumbHeight / 2, Width - 3, ThumbHeight - 1);
+			using (Brush thumbBrush = new SolidBrush(Enabled ? SystemColors.ControlLightLight : SystemColors.Control))
+				g.FillRectangle(thumbBrush, thumb);
+			using (Pen thumbPen = new Pen(Enabled ? SystemColors.ControlDarkDark : SystemColors.GrayText))
+			{
+				g.DrawRectangle(thumbPen, thumb);
+				g.DrawLine(thumbPen, thumb.Left + 3, thumbY, thumb.Right - 3, thumbY);
+			}
+			if (Focused && ShowFocusCues)
+				ControlPaint.DrawFocusRectangle(g, new Rectangle(0, 0, Width, Height));
+			base.OnPaint(e);
+		}
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			Invalidate();
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			Invalidate();
+		}
+
+		protected override void OnLostFocus(EventArgs e)
+		{
+			base.OnLostFocus(e);
+			Invalidate();
+		}
+
+		#endregion Painting
+
+		#region Input
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			if (e.Button != MouseButtons.Left)
+				return;
+			// WinForms captures the mouse on mouse down, so the drag goes on outside the control.
+			Focus();
+			dragging = true;
+			Value = ValueFromY(e.Y);
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			if (dragging && (e.Button & MouseButtons.Left) != 0)
+				Value = ValueFromY(e.Y);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (e.Button == MouseButtons.Left)
+				dragging = false;
+		}
+
+		protected override void OnMouseWheel(MouseEventArgs e)
+		{
+			base.OnMouseWheel(e);
+			// One notch (120) moves the thumb by 5.
+			int steps = e.Delta / 120;
+			if (steps == 0)
+				steps = Math.Sign(e.Delta);
+			Value += steps * 5;
+			HandledMouseEventArgs he = e as HandledMouseEventArgs;
+			if (he != null)
+				he.Handled = true;
+		}
+
+		protected override bool IsInputKey(Keys keyData)
+		{
+			switch (keyData & Keys.KeyCode)
+			{
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.PageUp:
+				case Keys.PageDown:
+					return true;
+			}
+			return base.IsInputKey(keyData);
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			switch (e.KeyCode)
+			{
+				case Keys.Up:
+					Value += 1;
+					break;
+				case Keys.Down:
+					Value -= 1;
+					break;
+				case Keys.PageUp:
+					Value += 10;
+					break;
+				case Keys.PageDown:
+					Value -= 10;
+					break;
+				default:
+					return;
+			}
+			e.Handled = true;
+		}
+
+		#endregion Input
+	}
+}

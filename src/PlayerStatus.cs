@@ -1,0 +1,9 @@
+namespace Webradio2
+{
+	public enum PlayerStatus
+	{
+		Stopped,
+		Loading,
+		Playing
+	}
+}

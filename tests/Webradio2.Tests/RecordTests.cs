@@ -1,0 +1,81 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Webradio2.Tests
+{
+	public class RecordTests : IDisposable
+	{
+		private readonly string folder = Path.Combine(Application.StartupPath, "recordings");
+
+		public RecordTests()
+		{
+			// A fresh install: no record settings, the default folder.
+			File.Delete(TestRadio.ConfigFile("record.xml"));
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+		}
+
+		private static bool Decodes(string file)
+		{
+			Process lame = Process.Start(new ProcessStartInfo("lame", "--decode \"" + file + "\" /dev/null") { UseShellExecute = false, RedirectStandardError = true });
+			lame.StandardError.ReadToEnd();
+			lame.WaitForExit();
+			return lame.ExitCode == 0 && new FileInfo(file).Length > 4000;
+		}
+
+		[Fact]
+		public void RecordingOfAFreshInstallIsAnMp3ThatDecodes()
+		{
+			RadioBass radioBass = new RadioBass();
+			radioBass.InitBass();
+			radioBass.LoadStation(TestRadio.Url("/stream/1002/1"));
+			TestRadio.WaitFor(() => radioBass.GetStationInfo.Title != "n/a", 5);
+			Record record = new Record(null);
+			string title = radioBass.GetStationInfo.Artist + " - " + radioBass.GetStationInfo.Title;
+			record.Start(radioBass, false);
+			Assert.True(record.Recording);
+			Thread.Sleep(2000);
+			record.Stop(radioBass.GetStream);
+			radioBass.Stop();
+
+			string[] files = Directory.GetFiles(folder, "*.mp3");
+			Assert.Single(files);
+			Assert.Equal(title + ".mp3", Path.GetFileName(files[0]));
+			Assert.True(Decodes(files[0]));
+		}
+
+		[Fact]
+		public void SplitStartsAFileForEachTitle()
+		{
+			RadioBass radioBass = new RadioBass();
+			radioBass.InitBass();
+			radioBass.LoadStation(TestRadio.Url("/stream/1003/1"));
+			TestRadio.WaitFor(() => radioBass.GetStationInfo.Title != "n/a", 5);
+			Record record = new Record(null);
+			record.Start(radioBass, true);
+			TestRadio.WaitFor(() => { record.Split(radioBass, true); return Directory.GetFiles(folder).Length > 1; }, 10);
+			Thread.Sleep(1000);
+			record.Stop(radioBass.GetStream);
+			radioBass.Stop();
+
+			string[] files = Directory.GetFiles(folder, "*.mp3");
+			Assert.Equal(2, files.Length);
+			string titles = "Bill Evans - Waltz for Debby.mp3 Chet Baker - My Funny Valentine.mp3 Stan Getz - The Girl from Ipanema.mp3";
+			foreach (string file in files)
+			{
+				Assert.Contains(Path.GetFileName(file), titles);
+				Assert.True(Decodes(file), file);
+			}
+		}
+	}
+}
