@@ -295,8 +295,7 @@ namespace Webradio2
 			// 
 			// FormEQ
 			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.ClientSize = new System.Drawing.Size(334, 132);
 			this.Controls.Add(this.lbl16k);
 			this.Controls.Add(this.lbl8k);

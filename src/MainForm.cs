@@ -74,6 +74,8 @@ namespace Webradio2
             favMenu = new ContextMenu(ss);
 
 			InitializeComponent();
+			// Mono's menu font is 11 pt, in which the menu no longer fits the window; Windows' is 9.
+			mainMenu.Font = Font;
 		    record = new Record(this);
             
             defaultFont = radioFont.GetMemFont(6);
@@ -93,10 +95,11 @@ namespace Webradio2
 			updateTimer.Enabled = true;
 			settings.ReadSettings(this);
 			mnuPreset.Enabled = false;
-			// The preset catalogue loads on a separate thread, and mnuPreset is enabled again
-			// through EnablePresets once it is done.
-			Thread thGetPresets = new Thread(new ThreadStart(GetPresets));
-			thGetPresets.Start();
+			// The preset catalogue loads once the message loop runs, and mnuPreset is enabled again
+			// through EnablePresets once it is done. It is built on the window's own thread: under
+			// Mono a menu belongs to the thread that creates it and shows only from that thread.
+			CreateHandle();
+			BeginInvoke(new ThreadStart(GetPresets));
 			ReadFavorites();
 		}
 

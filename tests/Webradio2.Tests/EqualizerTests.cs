@@ -38,28 +38,29 @@ namespace Webradio2.Tests
 					Assert.Equal(Values, frm.EQvalues);
 				}
 
-				// What SettingsIO writes at exit it reads back at the next start, with the same state.
-				object settings = Activator.CreateInstance(typeof(MainForm).Assembly.GetType("Webradio2.SettingsIO"), true);
-				MethodInfo save = settings.GetType().GetMethod("SaveSettings");
-				MethodInfo read = settings.GetType().GetMethod("ReadSettings");
+				// What SettingsIO writes at exit the next start reads back, with the same state.
 				foreach (bool on in new[] { true, false })
 				{
 					frm.EQOn = on;
 					frm.EQGain = -4.5f;
 					frm.EQvalues = Values;
-					save.Invoke(settings, new object[] { frm });
-					frm.EQOn = !on;
-					frm.EQGain = 0;
-					frm.EQvalues = "50;50;50;50;50;50;50;50;50;50";
-					read.Invoke(settings, new object[] { frm });
-					Assert.Equal(on, frm.EQOn);
-					Assert.Equal(-4.5f, frm.EQGain);
-					Assert.Equal(Values, frm.EQvalues);
+					new SettingsIO().SaveSettings(frm);
+					MainForm restarted = NewMainForm();
+					try
+					{
+						Assert.Equal(on, restarted.EQOn);
+						Assert.Equal(-4.5f, restarted.EQGain);
+						Assert.Equal(Values, restarted.EQvalues);
+					}
+					finally
+					{
+						DisposeMainForm(restarted);
+					}
 				}
 
 				// A malformed values or preamp attribute does not stop the read.
 				File.WriteAllText(settingsFile, "<settings><Equalizer on=\"True\" preamp=\"x\" values=\"1;2\" /></settings>");
-				read.Invoke(settings, new object[] { frm });
+				new SettingsIO().ReadSettings(frm);
 				Assert.True(frm.EQOn);
 				Assert.Equal(Values, frm.EQvalues);
 				Assert.Equal(0f, frm.EQGain);
