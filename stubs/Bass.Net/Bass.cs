@@ -1,670 +1,427 @@
-// Stand-in for the BASS audio library and its .NET wrapper: the static Bass class that the player
-// calls. Streams come from files or HTTP (see Channel, NetSource, Decoders); there is no sound
-// output, the "device" takes the samples at real-time pace and drops them.
+// Stand-in for the BASS audio library and its .NET wrapper (Un4seen.Bass): the enums, the info
+// classes and the static Bass class the player calls, plus the tags add-on. There is no sound
+// output: each channel's thread decodes at real-time pace and drops the samples (see Channel.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
-using Un4seen.Bass.AddOn.Enc;
 
 namespace Un4seen.Bass
 {
-    /// <summary>Library-wide state: settings and the tables of channel, effect and encoder handles.</summary>
-    internal static class Registry
+    [Flags]
+    public enum BASSInit
     {
-        public static readonly object Sync = new object();
-        public static readonly Dictionary<int, Channel> Channels = new Dictionary<int, Channel>();
-        public static readonly Dictionary<int, PeakingEq> Effects = new Dictionary<int, PeakingEq>();
-        public static readonly Dictionary<int, EncoderJob> Encoders = new Dictionary<int, EncoderJob>();
-        public static bool Initialized;
-        public static int OutputFreq = 44100;
-        public static int NetTimeout = 5000;
-        public static int NetBuffer = 5000;
+        BASS_DEVICE_DEFAULT = 0
+    }
 
-        /// <summary>null: the system proxy; "": none; else "[user:pass@]host:port".</summary>
-        public static string Proxy;
+    [Flags]
+    public enum BASSStream
+    {
+        BASS_DEFAULT = 0,
+        BASS_SAMPLE_SOFTWARE = 16,
+        BASS_SAMPLE_FLOAT = 256
+    }
 
-        private static int lastHandle;
+    public enum BASSActive
+    {
+        BASS_ACTIVE_STOPPED = 0,
+        BASS_ACTIVE_PLAYING = 1,
+        BASS_ACTIVE_STALLED = 2,
+        BASS_ACTIVE_PAUSED = 3
+    }
 
-        /// <summary>One numbering for channels, effects and encoders, so a handle says what it is.</summary>
-        public static int NextHandle()
+    public enum BASSConfig
+    {
+        BASS_CONFIG_NET_TIMEOUT = 11,
+        BASS_CONFIG_NET_PROXY = 17
+    }
+
+    public enum BASSData
+    {
+        BASS_DATA_FFT512 = unchecked((int)0x80000000),
+        BASS_DATA_FFT1024 = unchecked((int)0x80000001),
+        BASS_DATA_FFT2048 = unchecked((int)0x80000002)
+    }
+
+    public enum BASSChannelType
+    {
+        BASS_CTYPE_UNKNOWN = 0,
+        BASS_CTYPE_STREAM_OGG = 0x10002,
+        BASS_CTYPE_STREAM_MP3 = 0x10005
+    }
+
+    public enum BASSFXType
+    {
+        BASS_FX_PARAMEQ = 7
+    }
+
+    public sealed class BASS_CHANNELINFO
+    {
+        public int freq;
+        public int chans;
+        public BASSChannelType ctype;
+        public string filename;
+    }
+
+    /// <summary>A peaking equalizer band: centre in Hz, bandwidth in semitones, gain in dB (-15 to 15).</summary>
+    public sealed class BASS_FXPARAMEQ
+    {
+        public float fCenter;
+        public float fBandwidth;
+        public float fGain;
+
+        public BASS_FXPARAMEQ(float center, float bandwidth, float gain)
         {
-            lock (Sync)
-            {
-                lastHandle++;
-                return lastHandle;
-            }
-        }
-
-        public static Channel GetChannel(int handle)
-        {
-            lock (Sync)
-            {
-                Channel channel;
-                return Channels.TryGetValue(handle, out channel) ? channel : null;
-            }
-        }
-
-        public static bool FreeChannel(int handle)
-        {
-            Channel channel;
-            lock (Sync)
-            {
-                if (!Channels.TryGetValue(handle, out channel))
-                {
-                    return false;
-                }
-                Channels.Remove(handle);
-            }
-            channel.Free();
-            return true;
-        }
-
-        public static void RemoveEffect(int handle)
-        {
-            lock (Sync)
-            {
-                Effects.Remove(handle);
-            }
+            fCenter = center;
+            fBandwidth = bandwidth;
+            fGain = gain;
         }
     }
 
+    /// <summary>Accepted by BASS_StreamCreateURL; the stand-in never calls it.</summary>
+    public delegate void DOWNLOADPROC(IntPtr buffer, int length, IntPtr user);
+
     public sealed class Bass
     {
-        [ThreadStatic]
-        private static BASSError lastError;
+        // One numbering for channels, effects and encoders. Failures return 0 (or false, -1, null).
+        private static readonly Dictionary<int, object> handles = new Dictionary<int, object>();
+        private static int lastHandle;
+        private static bool initialized;
+        private static int netTimeout = 5000;
+        private static string proxy;
 
         private Bass()
         {
         }
 
-        internal static bool Fail(BASSError error)
+        internal static int Add(object item)
         {
-            lastError = error;
-            return false;
-        }
-
-        internal static bool Succeed()
-        {
-            lastError = BASSError.BASS_OK;
-            return true;
-        }
-
-        internal static void SetError(BASSError error)
-        {
-            lastError = error;
-        }
-
-        /// <summary>The channel of a handle, or null with BASS_ERROR_HANDLE.</summary>
-        internal static Channel Lookup(int handle)
-        {
-            Channel channel = Registry.GetChannel(handle);
-            if (channel == null)
+            lock (handles)
             {
-                lastError = BASSError.BASS_ERROR_HANDLE;
+                handles[++lastHandle] = item;
+                return lastHandle;
             }
-            return channel;
         }
 
-        public static BASSError BASS_ErrorGetCode()
+        internal static T Get<T>(int handle) where T : class
         {
-            return lastError;
+            lock (handles)
+            {
+                object item;
+                handles.TryGetValue(handle, out item);
+                return item as T;
+            }
+        }
+
+        internal static T Remove<T>(int handle) where T : class
+        {
+            lock (handles)
+            {
+                T item = Get<T>(handle);
+                if (item != null)
+                    handles.Remove(handle);
+                return item;
+            }
         }
 
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
         {
-            lock (Registry.Sync)
+            lock (handles)
             {
-                if (Registry.Initialized)
-                {
-                    return Fail(BASSError.BASS_ERROR_ALREADY);
-                }
-                if (device < -1 || device > 1)
-                {
-                    // -1 the default device, 0 no sound, 1 the one (stand-in) device.
-                    return Fail(BASSError.BASS_ERROR_DEVICE);
-                }
-                Registry.OutputFreq = freq > 0 ? freq : 44100;
-                Registry.Initialized = true;
-                return Succeed();
+                bool first = !initialized;
+                initialized = true;
+                return first;
             }
-        }
-
-        public static bool BASS_Free()
-        {
-            List<int> handles;
-            lock (Registry.Sync)
-            {
-                if (!Registry.Initialized)
-                {
-                    return Fail(BASSError.BASS_ERROR_INIT);
-                }
-                Registry.Initialized = false;
-                handles = new List<int>(Registry.Channels.Keys);
-            }
-            foreach (int handle in handles)
-            {
-                Registry.FreeChannel(handle);
-            }
-            return Succeed();
         }
 
         public static bool BASS_SetConfig(BASSConfig option, int newValue)
         {
-            lock (Registry.Sync)
-            {
-                switch (option)
-                {
-                    case BASSConfig.BASS_CONFIG_NET_TIMEOUT:
-                        Registry.NetTimeout = Math.Max(1, newValue);
-                        return Succeed();
-                    case BASSConfig.BASS_CONFIG_NET_BUFFER:
-                        Registry.NetBuffer = Math.Max(1000, newValue);
-                        return Succeed();
-                    default:
-                        return Fail(BASSError.BASS_ERROR_ILLPARAM);
-                }
-            }
+            if (option != BASSConfig.BASS_CONFIG_NET_TIMEOUT)
+                return false;
+            netTimeout = Math.Max(1, newValue);
+            return true;
         }
 
-        public static int BASS_GetConfig(BASSConfig option)
-        {
-            lock (Registry.Sync)
-            {
-                switch (option)
-                {
-                    case BASSConfig.BASS_CONFIG_NET_TIMEOUT:
-                        Succeed();
-                        return Registry.NetTimeout;
-                    case BASSConfig.BASS_CONFIG_NET_BUFFER:
-                        Succeed();
-                        return Registry.NetBuffer;
-                    default:
-                        Fail(BASSError.BASS_ERROR_ILLPARAM);
-                        return -1;
-                }
-            }
-        }
-
-        /// <summary>
-        /// BASS_CONFIG_NET_PROXY: an ANSI "host:port" or "user:pass@host:port" (copied at once);
-        /// IntPtr.Zero uses the system proxy (under Mono the http_proxy variable); "" connects directly.
-        /// </summary>
+        /// <summary>NET_PROXY: an ANSI "[user:pass@]host:port", copied at once; IntPtr.Zero means the system proxy.</summary>
         public static bool BASS_SetConfigPtr(BASSConfig option, IntPtr newValue)
         {
             if (option != BASSConfig.BASS_CONFIG_NET_PROXY)
-            {
-                return Fail(BASSError.BASS_ERROR_ILLPARAM);
-            }
-            string proxy = newValue == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(newValue);
-            lock (Registry.Sync)
-            {
-                Registry.Proxy = proxy;
-            }
-            return Succeed();
+                return false;
+            proxy = newValue == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(newValue);
+            return true;
         }
 
         public static int BASS_StreamCreateURL(string url, int offset, BASSStream flags, DOWNLOADPROC proc, IntPtr user)
         {
-            int timeout;
-            int buffer;
-            string proxy;
-            lock (Registry.Sync)
-            {
-                if (!Registry.Initialized)
-                {
-                    Fail(BASSError.BASS_ERROR_INIT);
-                    return 0;
-                }
-                timeout = Registry.NetTimeout;
-                buffer = Registry.NetBuffer;
-                proxy = Registry.Proxy;
-            }
-            if (string.IsNullOrEmpty(url))
-            {
-                Fail(BASSError.BASS_ERROR_FILEOPEN);
-                return 0;
-            }
-            string trimmed = url.Trim();
-            bool isHttp = trimmed.StartsWith("http://", StringComparison.OrdinalIgnoreCase)
-                || trimmed.StartsWith("https://", StringComparison.OrdinalIgnoreCase);
-            if (!isHttp)
-            {
-                // A local file given as a URL.
-                string path = trimmed.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(trimmed).LocalPath : trimmed;
-                return BASS_StreamCreateFile(path, offset, 0, flags);
-            }
-
-            BASSError error;
-            NetSource net = NetSource.Open(trimmed, offset, timeout, buffer, proxy, proc, user, out error);
-            if (net == null)
-            {
-                Fail(error);
-                return 0;
-            }
+            NetStream net = null;
             try
             {
-                string contentType = net.ContentType.ToLowerInvariant();
-                bool ogg = contentType.Contains("ogg") || contentType.Contains("vorbis");
-                if (!ogg)
-                {
-                    var magic = new byte[4];
-                    ogg = net.Peek(magic, 4, timeout) == 4 && Encoding.ASCII.GetString(magic) == "OggS";
-                }
-                AudioDecoder decoder = ogg
-                    ? (AudioDecoder)new OggDecoder(net.OpenAudio(), true)
-                    : new Mp3Decoder(net.OpenAudio(), true);
-                BASSChannelType type = ogg ? BASSChannelType.BASS_CTYPE_STREAM_OGG : BASSChannelType.BASS_CTYPE_STREAM_MP3;
-                net.StartRebuffering();
-                return Register(url, type, flags, decoder, net, null);
+                if (!initialized)
+                    return 0;
+                net = new NetStream(url, netTimeout, proxy);
+                bool ogg = net.ContentType.Contains("ogg") || net.StartsWith("OggS");
+                return Add(new Channel(url, new Decoder(net, ogg, true), net, flags));
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                bool timedOut = net.FailedEmpty;
-                net.Dispose();
-                Fail(timedOut ? BASSError.BASS_ERROR_TIMEOUT : BASSError.BASS_ERROR_FILEFORM);
+                // An error status comes with a response that holds the connection.
+                (e as WebException)?.Response?.Close();
+                net?.Dispose();
                 return 0;
             }
         }
 
         public static int BASS_StreamCreateFile(string file, long offset, long length, BASSStream flags)
         {
-            lock (Registry.Sync)
+            Stream stream = null;
+            try
             {
-                if (!Registry.Initialized)
-                {
-                    Fail(BASSError.BASS_ERROR_INIT);
+                if (!initialized)
                     return 0;
-                }
-            }
-            if (string.IsNullOrEmpty(file))
-            {
-                Fail(BASSError.BASS_ERROR_FILEOPEN);
-                return 0;
-            }
-            bool ogg;
-            try
-            {
-                using (Stream probe = OpenWindow(file, offset, length))
-                {
-                    var magic = new byte[4];
-                    int read = probe.Read(magic, 0, 4);
-                    ogg = (read == 4 && Encoding.ASCII.GetString(magic) == "OggS")
-                        || (read < 4 && file.EndsWith(".ogg", StringComparison.OrdinalIgnoreCase));
-                }
+                stream = File.OpenRead(file);
+                var magic = new byte[4];
+                bool ogg = stream.Read(magic, 0, 4) == 4 && Encoding.ASCII.GetString(magic) == "OggS";
+                stream.Position = 0;
+                return Add(new Channel(file, new Decoder(stream, ogg, false), null, flags));
             }
             catch (Exception)
             {
-                Fail(BASSError.BASS_ERROR_FILEOPEN);
+                stream?.Dispose();
                 return 0;
             }
-            Func<AudioDecoder> open = () => OpenFileDecoder(file, offset, length, ogg);
-            AudioDecoder decoder;
-            try
-            {
-                decoder = open();
-            }
-            catch (Exception)
-            {
-                Fail(BASSError.BASS_ERROR_FILEFORM);
-                return 0;
-            }
-            BASSChannelType type = ogg ? BASSChannelType.BASS_CTYPE_STREAM_OGG : BASSChannelType.BASS_CTYPE_STREAM_MP3;
-            return Register(file, type, flags, decoder, null, open);
-        }
-
-        private static Stream OpenWindow(string file, long offset, long length)
-        {
-            if (!File.Exists(file) && file.IndexOf('\\') >= 0 && File.Exists(file.Replace('\\', '/')))
-            {
-                // A Windows-style path without MONO_IOMAP.
-                file = file.Replace('\\', '/');
-            }
-            var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
-            return offset > 0 || length > 0 ? (Stream)new WindowStream(stream, offset, length) : stream;
-        }
-
-        private static AudioDecoder OpenFileDecoder(string file, long offset, long length, bool ogg)
-        {
-            Stream stream = OpenWindow(file, offset, length);
-            try
-            {
-                return ogg ? (AudioDecoder)new OggDecoder(stream, false) : new Mp3Decoder(stream, false);
-            }
-            catch (Exception)
-            {
-                stream.Dispose();
-                throw;
-            }
-        }
-
-        private static int Register(string name, BASSChannelType type, BASSStream flags, AudioDecoder decoder, NetSource net, Func<AudioDecoder> reopen)
-        {
-            int handle = Registry.NextHandle();
-            var channel = new Channel(handle, name, type, flags, decoder, net, reopen);
-            lock (Registry.Sync)
-            {
-                if (!Registry.Initialized)
-                {
-                    // BASS_Free ran while the stream was being opened.
-                    channel.Free();
-                    Fail(BASSError.BASS_ERROR_INIT);
-                    return 0;
-                }
-                Registry.Channels[handle] = channel;
-            }
-            Succeed();
-            return handle;
         }
 
         public static bool BASS_StreamFree(int handle)
         {
-            return Registry.FreeChannel(handle) ? Succeed() : Fail(BASSError.BASS_ERROR_HANDLE);
+            Channel channel = Remove<Channel>(handle);
+            if (channel == null)
+                return false;
+            lock (handles)
+            {
+                // The channel's effects go with it.
+                foreach (var pair in handles.Where(p => (p.Value as PeakingEq)?.Owner == channel).ToList())
+                    handles.Remove(pair.Key);
+            }
+            channel.Free();
+            return true;
         }
 
         public static bool BASS_ChannelPlay(int handle, bool restart)
         {
-            Channel channel = Lookup(handle);
-            return channel != null && channel.Play(restart);
+            Channel channel = Get<Channel>(handle);
+            return channel != null && channel.Play();
         }
 
         public static bool BASS_ChannelPause(int handle)
         {
-            Channel channel = Lookup(handle);
-            return channel != null && channel.Pause();
+            Channel channel = Get<Channel>(handle);
+            return channel != null && channel.Halt(true);
         }
 
         public static bool BASS_ChannelStop(int handle)
         {
-            Channel channel = Lookup(handle);
-            return channel != null && channel.Stop();
+            Channel channel = Get<Channel>(handle);
+            return channel != null && channel.Halt(false);
         }
 
         public static BASSActive BASS_ChannelIsActive(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return BASSActive.BASS_ACTIVE_STOPPED;
-            }
-            Succeed();
-            return channel.State;
+            Channel channel = Get<Channel>(handle);
+            return channel != null ? channel.State : BASSActive.BASS_ACTIVE_STOPPED;
         }
 
-        /// <summary>freq -1, volume -1 and panning -101 leave a value as it is; freq 0 is the original rate.</summary>
+        /// <summary>Volume 0-100 and panning -100-100; -1 and -101 keep a value. The frequency is ignored.</summary>
         public static bool BASS_ChannelSetAttributes(int handle, int freq, int volume, int panning)
         {
-            Channel channel = Lookup(handle);
+            Channel channel = Get<Channel>(handle);
             if (channel == null)
-            {
                 return false;
-            }
-            channel.SetAttributes(freq, volume, panning);
-            return Succeed();
+            if (volume >= 0)
+                channel.Volume = Math.Min(100, volume);
+            if (panning >= -100)
+                channel.Pan = Math.Min(100, panning);
+            return true;
         }
 
         public static bool BASS_ChannelGetAttributes(int handle, ref int freq, ref int volume, ref int panning)
         {
-            Channel channel = Lookup(handle);
+            Channel channel = Get<Channel>(handle);
             if (channel == null)
-            {
                 return false;
-            }
-            channel.GetAttributes(out freq, out volume, out panning);
-            return Succeed();
+            freq = channel.Freq;
+            volume = channel.Volume;
+            panning = channel.Pan;
+            return true;
         }
 
         public static long BASS_ChannelGetPosition(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return -1;
-            }
-            Succeed();
-            return channel.Position;
+            Channel channel = Get<Channel>(handle);
+            return channel != null ? channel.Position : -1;
         }
 
         public static long BASS_ChannelGetLength(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return -1;
-            }
-            Succeed();
-            return channel.Length;
+            Channel channel = Get<Channel>(handle);
+            return channel != null ? channel.Length : -1;
         }
 
         public static double BASS_ChannelBytes2Seconds(int handle, long pos)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
+            Channel channel = Get<Channel>(handle);
+            if (channel == null || pos < 0)
                 return -1;
-            }
-            if (pos < 0)
-            {
-                Fail(BASSError.BASS_ERROR_ILLPARAM);
-                return -1;
-            }
-            Succeed();
             return (double)pos / ((long)channel.Freq * channel.Chans * channel.BytesPerSample);
         }
 
         public static bool BASS_ChannelGetInfo(int handle, BASS_CHANNELINFO info)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
+            Channel channel = Get<Channel>(handle);
+            if (channel == null || info == null)
                 return false;
-            }
-            if (info == null)
-            {
-                return Fail(BASSError.BASS_ERROR_ILLPARAM);
-            }
             info.freq = channel.Freq;
             info.chans = channel.Chans;
-            info.flags = channel.Flags;
             info.ctype = channel.CType;
             info.filename = channel.Name;
-            return Succeed();
+            return true;
         }
 
-        /// <summary>
-        /// With a BASSData FFT value: FFT magnitudes (512 → 256 values, 1024 → 512, 2048 → 1024);
-        /// with a byte count: the latest float samples. Returns the bytes written, -1 on error.
-        /// </summary>
+        /// <summary>Only the FFT values: 512 gives 256 magnitudes, 1024 gives 512, 2048 gives 1024. Returns the bytes written.</summary>
         public static int BASS_ChannelGetData(int handle, float[] buffer, int length)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
+            Channel channel = Get<Channel>(handle);
+            if (channel == null || buffer == null || (length & unchecked((int)0x80000000)) == 0)
                 return -1;
-            }
-            if (buffer == null)
-            {
-                Fail(BASSError.BASS_ERROR_ILLPARAM);
-                return -1;
-            }
-            if ((length & unchecked((int)0x80000000)) != 0)
-            {
-                int kind = length & 0x7;
-                if (kind > 4)
-                {
-                    Fail(BASSError.BASS_ERROR_ILLPARAM);
-                    return -1;
-                }
-                float[] magnitudes = channel.GetFft(512 << kind);
-                int count = Math.Min(buffer.Length, magnitudes.Length);
-                Array.Copy(magnitudes, buffer, count);
-                Succeed();
-                return count * sizeof(float);
-            }
-            if (length < 0)
-            {
-                Fail(BASSError.BASS_ERROR_ILLPARAM);
-                return -1;
-            }
-            int samples = channel.GetLatestSamples(buffer, length / sizeof(float));
-            Succeed();
-            return samples * sizeof(float);
+            float[] magnitudes = channel.GetFft(512 << (length & 3));
+            int count = Math.Min(buffer.Length, magnitudes.Length);
+            Array.Copy(magnitudes, buffer, count);
+            return count * sizeof(float);
         }
 
         /// <summary>The icy-* response headers as "name:value", null when there are none.</summary>
         public static string[] BASS_ChannelGetTagsICY(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return null;
-            }
-            string[] tags = channel.Net != null ? channel.Net.IcyTags : null;
-            if (tags == null)
-            {
-                Fail(BASSError.BASS_ERROR_NOTAVAIL);
-                return null;
-            }
-            Succeed();
-            return (string[])tags.Clone();
+            return Get<Channel>(handle)?.Net?.IcyTags;
         }
 
         /// <summary>The status line and all response headers ("Name: value"), null for file streams.</summary>
         public static string[] BASS_ChannelGetTagsHTTP(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return null;
-            }
-            if (channel.Net == null)
-            {
-                Fail(BASSError.BASS_ERROR_NOTAVAIL);
-                return null;
-            }
-            Succeed();
-            return (string[])channel.Net.HttpTags.Clone();
+            return Get<Channel>(handle)?.Net?.HttpTags;
         }
 
-        /// <summary>No WMA support in the stand-in: always null.</summary>
+        /// <summary>No WMA in the stand-in.</summary>
         public static string[] BASS_ChannelGetTagsWMA(int handle)
         {
-            if (Lookup(handle) != null)
-            {
-                Fail(BASSError.BASS_ERROR_NOTAVAIL);
-            }
             return null;
         }
 
-        /// <summary>The latest ICY metadata text, e.g. "StreamTitle='Artist - Title';", null when none.</summary>
+        /// <summary>The latest ICY metadata text, e.g. "StreamTitle='Artist - Title';", null before the first.</summary>
         public static string BASS_ChannelGetTagsMETA(int handle)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
-                return null;
-            }
-            string meta = channel.Net != null ? channel.Net.Metadata : null;
-            if (meta == null)
-            {
-                Fail(BASSError.BASS_ERROR_NOTAVAIL);
-                return null;
-            }
-            Succeed();
-            return meta;
+            return Get<Channel>(handle)?.Net?.Metadata;
         }
 
         public static int BASS_ChannelSetFX(int handle, BASSFXType type, int priority)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
+            Channel channel = Get<Channel>(handle);
+            if (channel == null || type != BASSFXType.BASS_FX_PARAMEQ)
                 return 0;
-            }
-            if (type != BASSFXType.BASS_FX_PARAMEQ)
-            {
-                Fail(BASSError.BASS_ERROR_ILLTYPE);
-                return 0;
-            }
-            var effect = new PeakingEq(Registry.NextHandle(), channel, priority);
-            lock (Registry.Sync)
-            {
-                Registry.Effects[effect.Handle] = effect;
-            }
-            channel.AddEffect(effect);
-            Succeed();
-            return effect.Handle;
+            var effect = new PeakingEq(channel);
+            lock (channel.Effects)
+                channel.Effects.Add(effect);
+            return Add(effect);
         }
 
         public static bool BASS_ChannelRemoveFX(int handle, int fx)
         {
-            Channel channel = Lookup(handle);
-            if (channel == null)
-            {
+            Channel channel = Get<Channel>(handle);
+            PeakingEq effect = Get<PeakingEq>(fx);
+            if (channel == null || effect == null || effect.Owner != channel)
                 return false;
-            }
-            PeakingEq effect;
-            lock (Registry.Sync)
-            {
-                if (!Registry.Effects.TryGetValue(fx, out effect) || effect.Owner != channel)
-                {
-                    return Fail(BASSError.BASS_ERROR_HANDLE);
-                }
-                Registry.Effects.Remove(fx);
-            }
-            channel.RemoveEffect(effect);
-            return Succeed();
+            Remove<PeakingEq>(fx);
+            lock (channel.Effects)
+                channel.Effects.Remove(effect);
+            return true;
         }
 
-        /// <summary>
-        /// par is a BASS_FXPARAMEQ. The gain is clamped to -15..15 dB, the centre is kept below 45% of
-        /// the sample rate when filtering; a centre or bandwidth that is not positive is refused.
-        /// </summary>
         public static bool BASS_FXSetParameters(int fx, object par)
         {
-            PeakingEq effect = LookupEffect(fx);
-            if (effect == null)
-            {
-                return false;
-            }
+            PeakingEq effect = Get<PeakingEq>(fx);
             var eq = par as BASS_FXPARAMEQ;
-            if (eq == null || !(eq.fCenter > 0) || !(eq.fBandwidth > 0) || float.IsNaN(eq.fGain) || float.IsInfinity(eq.fCenter) || float.IsInfinity(eq.fBandwidth))
-            {
-                return Fail(BASSError.BASS_ERROR_ILLPARAM);
-            }
+            if (effect == null || eq == null || !(eq.fCenter > 0) || !(eq.fBandwidth > 0) || float.IsNaN(eq.fGain))
+                return false;
             effect.SetParameters(eq.fCenter, eq.fBandwidth, eq.fGain);
-            return Succeed();
+            return true;
         }
+    }
+}
 
-        public static bool BASS_FXGetParameters(int fx, object par)
+namespace Un4seen.Bass.AddOn.Tags
+{
+    public sealed class TAG_INFO
+    {
+        public string title = string.Empty;
+        public string artist = string.Empty;
+        public string album = string.Empty;
+        public string filename;
+
+        public TAG_INFO(string filename)
         {
-            PeakingEq effect = LookupEffect(fx);
-            if (effect == null)
-            {
-                return false;
-            }
-            var eq = par as BASS_FXPARAMEQ;
-            if (eq == null)
-            {
-                return Fail(BASSError.BASS_ERROR_ILLPARAM);
-            }
-            effect.GetParameters(eq);
-            return Succeed();
+            this.filename = filename;
         }
+    }
 
-        private static PeakingEq LookupEffect(int fx)
+    public static class BassTags
+    {
+        /// <summary>
+        /// Artist and title from the latest StreamTitle ("Artist - Title", split at the first " - ",
+        /// else all is the title), album from icy-name. True when anything was found.
+        /// </summary>
+        public static bool BASS_TAG_GetFromURL(int stream, TAG_INFO tags)
         {
-            lock (Registry.Sync)
+            tags.title = tags.artist = tags.album = string.Empty;
+            string meta = Bass.BASS_ChannelGetTagsMETA(stream) ?? string.Empty;
+            const string key = "StreamTitle='";
+            int start = meta.IndexOf(key, StringComparison.OrdinalIgnoreCase);
+            if (start >= 0)
             {
-                PeakingEq effect;
-                if (Registry.Effects.TryGetValue(fx, out effect))
-                {
-                    return effect;
-                }
+                start += key.Length;
+                // The value ends at "';" (it may hold apostrophes itself), else at the last quote.
+                int end = meta.IndexOf("';", start, StringComparison.Ordinal);
+                if (end < 0)
+                    end = meta.LastIndexOf('\'');
+                if (end < start)
+                    end = meta.Length;
+                string value = meta.Substring(start, end - start);
+                int dash = value.IndexOf(" - ", StringComparison.Ordinal);
+                tags.artist = dash >= 0 ? value.Substring(0, dash).Trim() : string.Empty;
+                tags.title = value.Substring(dash >= 0 ? dash + 3 : 0).Trim();
             }
-            Fail(BASSError.BASS_ERROR_HANDLE);
-            return null;
+            string name = (Bass.BASS_ChannelGetTagsICY(stream) ?? new string[0])
+                .FirstOrDefault(t => t.StartsWith("icy-name:", StringComparison.OrdinalIgnoreCase));
+            if (name != null)
+                tags.album = name.Substring("icy-name:".Length).Trim();
+            return tags.title.Length > 0 || tags.artist.Length > 0 || tags.album.Length > 0;
+        }
+    }
+
+    public static class ChannelInfo
+    {
+        public static string GetCtypeName(BASSChannelType ctype)
+        {
+            switch (ctype)
+            {
+                case BASSChannelType.BASS_CTYPE_STREAM_MP3:
+                    return "MP3";
+                case BASSChannelType.BASS_CTYPE_STREAM_OGG:
+                    return "OGG";
+                default:
+                    return "Unknown";
+            }
         }
     }
 }

@@ -1,13 +1,13 @@
-// Stand-in for the BASS encoder add-on (Un4seen.Bass.AddOn.Enc): runs a command line through
-// /bin/sh, writes a WAV header and then the channel's samples to its standard input, so that an
-// encoder such as lame or oggenc writes a file.
+// Stand-in for the BASS encoder add-on (Un4seen.Bass.AddOn.Enc) and the encoder classes of the .NET
+// wrapper (Un4seen.Bass.Misc): a command line run through /bin/sh gets a WAV header and then the
+// channel's samples on its standard input; lame and oggenc write the files.
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using Un4seen.Bass.AddOn.Enc;
 
 namespace Un4seen.Bass.AddOn.Enc
 {
@@ -22,251 +22,116 @@ namespace Un4seen.Bass.AddOn.Enc
         BASS_ENCODE_FP_32BIT = 8
     }
 
-    /// <summary>Receives the encoder's standard output, block by block.</summary>
+    /// <summary>Accepted by BASS_Encode_Start; the stand-in never calls it.</summary>
     public delegate void ENCODEPROC(int handle, int channel, IntPtr buffer, int length, IntPtr user);
 
     public static class BassEnc
     {
-        private const int StopTimeoutMs = 5000;
-
         /// <summary>
-        /// Starts "/bin/sh -c cmdline" and feeds it the channel's samples (after the equalizer) as a
-        /// WAV stream, in the format the BASS_ENCODE_FP_* flag names, else the channel's own. Returns
-        /// the encoder handle, 0 when the channel is unknown or the command cannot run.
+        /// Starts "/bin/sh -c cmdline" and feeds it the channel's samples (after the equalizer) in the
+        /// format of the BASS_ENCODE_FP_* flag, else the channel's own. 0 when it cannot start.
         /// </summary>
         public static int BASS_Encode_Start(int handle, string cmdline, BASSEncode flags, ENCODEPROC proc, IntPtr user)
         {
-            Channel channel = Bass.Lookup(handle);
+            Channel channel = Bass.Get<Channel>(handle);
             if (channel == null)
+                return 0;
+            try
+            {
+                var job = new EncoderJob(channel, cmdline, flags);
+                lock (channel.Encoders)
+                    channel.Encoders.Add(job);
+                return Bass.Add(job);
+            }
+            catch (Exception)
             {
                 return 0;
             }
-            if (string.IsNullOrEmpty(cmdline))
-            {
-                Bass.SetError(BASSError.BASS_ERROR_ILLPARAM);
-                return 0;
-            }
-            int bits;
-            switch ((int)flags & 0xE)
-            {
-                case (int)BASSEncode.BASS_ENCODE_FP_8BIT:
-                    bits = 8;
-                    break;
-                case (int)BASSEncode.BASS_ENCODE_FP_16BIT:
-                    bits = 16;
-                    break;
-                case (int)BASSEncode.BASS_ENCODE_FP_24BIT:
-                    bits = 24;
-                    break;
-                case (int)BASSEncode.BASS_ENCODE_FP_32BIT:
-                    bits = 32;
-                    break;
-                default:
-                    bits = channel.BytesPerSample * 8;
-                    break;
-            }
-            var job = new EncoderJob(Registry.NextHandle(), channel, bits, proc, user);
-            BASSError error = job.Start(cmdline, (flags & BASSEncode.BASS_ENCODE_NOHEAD) == 0);
-            if (error != BASSError.BASS_OK)
-            {
-                Bass.SetError(error);
-                return 0;
-            }
-            lock (Registry.Sync)
-            {
-                Registry.Encoders[job.Handle] = job;
-            }
-            channel.AddEncoder(job);
-            if (Registry.GetChannel(handle) == null)
-            {
-                // The channel was freed meanwhile.
-                StopJob(job);
-                Bass.SetError(BASSError.BASS_ERROR_HANDLE);
-                return 0;
-            }
-            Bass.SetError(BASSError.BASS_OK);
-            return job.Handle;
         }
 
-        /// <summary>
-        /// Stops an encoder, or all encoders of a channel when given a channel handle: closes the
-        /// encoder's input and waits (up to 5 s each) for it to finish its file.
-        /// </summary>
+        /// <summary>Closes the encoder's input and waits (5 s at most) for it to finish its file.</summary>
         public static bool BASS_Encode_Stop(int handle)
         {
-            EncoderJob job = null;
-            Channel channel = null;
-            lock (Registry.Sync)
-            {
-                if (!Registry.Encoders.TryGetValue(handle, out job))
-                {
-                    Registry.Channels.TryGetValue(handle, out channel);
-                }
-            }
-            if (job != null)
-            {
-                StopJob(job);
-                Bass.SetError(BASSError.BASS_OK);
-                return true;
-            }
-            if (channel != null)
-            {
-                EncoderJob[] jobs = channel.Encoders;
-                foreach (EncoderJob each in jobs)
-                {
-                    StopJob(each);
-                }
-                Bass.SetError(jobs.Length > 0 ? BASSError.BASS_OK : BASSError.BASS_ERROR_NOTAVAIL);
-                return jobs.Length > 0;
-            }
-            Bass.SetError(BASSError.BASS_ERROR_HANDLE);
-            return false;
+            EncoderJob job = Bass.Remove<EncoderJob>(handle);
+            if (job == null)
+                return false;
+            lock (job.Channel.Encoders)
+                job.Channel.Encoders.Remove(job);
+            job.Stop();
+            return true;
         }
 
-        /// <summary>PLAYING while the encoder runs (or any encoder of a channel handle), else STOPPED.</summary>
         public static BASSActive BASS_Encode_IsActive(int handle)
         {
-            EncoderJob job;
-            Channel channel = null;
-            lock (Registry.Sync)
-            {
-                if (!Registry.Encoders.TryGetValue(handle, out job))
-                {
-                    Registry.Channels.TryGetValue(handle, out channel);
-                }
-            }
-            bool active = false;
-            if (job != null)
-            {
-                active = job.IsActive;
-            }
-            else if (channel != null)
-            {
-                active = Array.Exists(channel.Encoders, e => e.IsActive);
-            }
-            else
-            {
-                Bass.SetError(BASSError.BASS_ERROR_HANDLE);
-                return BASSActive.BASS_ACTIVE_STOPPED;
-            }
-            Bass.SetError(BASSError.BASS_OK);
-            return active ? BASSActive.BASS_ACTIVE_PLAYING : BASSActive.BASS_ACTIVE_STOPPED;
-        }
-
-        internal static void StopJob(EncoderJob job)
-        {
-            lock (Registry.Sync)
-            {
-                Registry.Encoders.Remove(job.Handle);
-            }
-            job.Channel.RemoveEncoder(job);
-            job.Stop(StopTimeoutMs);
+            EncoderJob job = Bass.Get<EncoderJob>(handle);
+            return job != null && job.IsActive ? BASSActive.BASS_ACTIVE_PLAYING : BASSActive.BASS_ACTIVE_STOPPED;
         }
     }
 
     /// <summary>One running encoder process.</summary>
     internal sealed class EncoderJob
     {
-        private const string CommandVariable = "BASS_ENCODE_CMDLINE";
-
-        private readonly int bits;
-        private readonly ENCODEPROC proc;
-        private readonly IntPtr user;
         private readonly object sync = new object();
-        private readonly BlockingCollection<byte[]> queue = new BlockingCollection<byte[]>(500);
-        private Process process;
-        private Thread writer;
-        private Thread outputReader;
-        private Thread errorReader;
-        private volatile bool failed;
+        private readonly Process process;
+        private readonly Stream input;
+        private readonly int bits;
         private bool stopped;
+        private bool failed;
 
-        public EncoderJob(int handle, Channel channel, int bits, ENCODEPROC proc, IntPtr user)
+        public EncoderJob(Channel channel, string cmdline, BASSEncode flags)
         {
-            Handle = handle;
             Channel = channel;
-            this.bits = bits;
-            this.proc = proc;
-            this.user = user;
+            // FP_8BIT (2) to FP_32BIT (8) are the sample size in bits divided by 4.
+            int fp = (int)flags & 0xE;
+            bits = fp != 0 ? fp * 4 : channel.BytesPerSample * 8;
+            // The command line goes through the environment, so that it needs no further quoting.
+            var info = new ProcessStartInfo("/bin/sh", "-c \"eval \\\"$BASS_ENCODE_CMDLINE\\\"\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            info.EnvironmentVariables["BASS_ENCODE_CMDLINE"] = cmdline;
+            process = Process.Start(info);
+            Drain(process.StandardOutput.BaseStream);
+            Drain(process.StandardError.BaseStream);
+            input = process.StandardInput.BaseStream;
+            if ((flags & BASSEncode.BASS_ENCODE_NOHEAD) == 0)
+                WriteHeader(channel.Freq, channel.Chans);
         }
 
-        public int Handle { get; private set; }
-
-        public Channel Channel { get; private set; }
+        public Channel Channel { get; }
 
         public bool IsActive
         {
             get
             {
                 lock (sync)
-                {
-                    if (stopped || failed || process == null)
-                    {
-                        return false;
-                    }
-                }
+                    return !stopped && !process.HasExited;
+            }
+        }
+
+        /// <summary>Reads and drops the output on a thread of its own (the thread pool must stay free).</summary>
+        private static void Drain(Stream output)
+        {
+            new Thread(() =>
+            {
                 try
                 {
-                    return !process.HasExited;
+                    output.CopyTo(Stream.Null);
                 }
                 catch (Exception)
                 {
-                    return false;
                 }
-            }
+            }) { IsBackground = true }.Start();
         }
 
-        public BASSError Start(string cmdline, bool header)
+        /// <summary>A RIFF/WAVE header with the largest sizes: the length is unknown.</summary>
+        private void WriteHeader(int rate, int channels)
         {
-            var info = new ProcessStartInfo("/bin/sh", "-c \"eval \\\"$" + CommandVariable + "\\\"\"");
-            info.UseShellExecute = false;
-            info.CreateNoWindow = true;
-            info.RedirectStandardInput = true;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            info.EnvironmentVariables[CommandVariable] = cmdline;
-            try
-            {
-                process = Process.Start(info);
-            }
-            catch (Exception)
-            {
-                return BASSError.BASS_ERROR_CREATE;
-            }
-            if (process == null)
-            {
-                return BASSError.BASS_ERROR_CREATE;
-            }
-            errorReader = StartThread(DrainError, "BASS encoder stderr");
-            outputReader = StartThread(DrainOutput, "BASS encoder stdout");
-            // The shell answers 126/127 at once when the program is missing or cannot be run.
-            if (process.WaitForExit(100) && (process.ExitCode == 126 || process.ExitCode == 127))
-            {
-                return BASSError.BASS_ERROR_FILEOPEN;
-            }
-            if (header)
-            {
-                queue.Add(WavHeader(Channel.Freq, Channel.Chans, bits));
-            }
-            writer = StartThread(WriteInput, "BASS encoder stdin");
-            return BASSError.BASS_OK;
-        }
-
-        private static Thread StartThread(ThreadStart body, string name)
-        {
-            var thread = new Thread(body);
-            thread.IsBackground = true;
-            thread.Name = name;
-            thread.Start();
-            return thread;
-        }
-
-        /// <summary>A RIFF/WAVE header whose sizes are the largest values: the length is unknown.</summary>
-        private static byte[] WavHeader(int rate, int channels, int bits)
-        {
-            var stream = new MemoryStream();
-            var w = new BinaryWriter(stream);
-            int blockAlign = channels * bits / 8;
+            int align = channels * bits / 8;
+            var w = new BinaryWriter(input);
             w.Write(Encoding.ASCII.GetBytes("RIFF"));
             w.Write(uint.MaxValue);
             w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
@@ -274,207 +139,243 @@ namespace Un4seen.Bass.AddOn.Enc
             w.Write((short)(bits == 32 ? 3 : 1));
             w.Write((short)channels);
             w.Write(rate);
-            w.Write(rate * blockAlign);
-            w.Write((short)blockAlign);
+            w.Write(rate * align);
+            w.Write((short)align);
             w.Write((short)bits);
             w.Write(Encoding.ASCII.GetBytes("data"));
             w.Write(uint.MaxValue - 36);
             w.Flush();
-            return stream.ToArray();
         }
 
-        /// <summary>Converts one block of float samples and queues it for the encoder.</summary>
-        public void Feed(float[] samples, int frames, int channels)
+        /// <summary>Converts count float samples and writes them to the encoder.</summary>
+        public void Feed(float[] samples, int count)
         {
-            if (failed)
+            int bytes = bits / 8;
+            var data = new byte[count * bytes];
+            if (bits == 32)
             {
-                return;
+                Buffer.BlockCopy(samples, 0, data, 0, data.Length);
             }
-            int count = frames * channels;
-            byte[] data = new byte[count * bits / 8];
-            switch (bits)
+            else
             {
-                case 8:
-                    for (int i = 0; i < count; i++)
-                    {
-                        data[i] = (byte)Math.Round(Clamp(samples[i]) * 127.5 + 127.5);
-                    }
-                    break;
-                case 16:
-                    for (int i = 0; i < count; i++)
-                    {
-                        short value = (short)Math.Round(Clamp(samples[i]) * 32767.0);
-                        data[2 * i] = (byte)value;
-                        data[2 * i + 1] = (byte)(value >> 8);
-                    }
-                    break;
-                case 24:
-                    for (int i = 0; i < count; i++)
-                    {
-                        int value = (int)Math.Round(Clamp(samples[i]) * 8388607.0);
-                        data[3 * i] = (byte)value;
-                        data[3 * i + 1] = (byte)(value >> 8);
-                        data[3 * i + 2] = (byte)(value >> 16);
-                    }
-                    break;
-                default:
-                    Buffer.BlockCopy(samples, 0, data, 0, count * sizeof(float));
-                    break;
-            }
-            try
-            {
-                // A full queue means the encoder cannot keep up: wait a little, then drop the block.
-                queue.TryAdd(data, 500);
-            }
-            catch (InvalidOperationException)
-            {
-                // Stopped meanwhile.
-            }
-        }
-
-        private static double Clamp(float value)
-        {
-            return value > 1f ? 1.0 : value < -1f ? -1.0 : value;
-        }
-
-        private void WriteInput()
-        {
-            Stream input = null;
-            try
-            {
-                input = process.StandardInput.BaseStream;
-                foreach (byte[] block in queue.GetConsumingEnumerable())
+                for (int i = 0; i < count; i++)
                 {
-                    if (failed)
-                    {
-                        continue;
-                    }
-                    try
-                    {
-                        input.Write(block, 0, block.Length);
-                        input.Flush();
-                    }
-                    catch (Exception)
-                    {
-                        // The encoder quit (broken pipe): drop what is left.
-                        failed = true;
-                    }
+                    double value = Math.Max(-1.0, Math.Min(1.0, samples[i]));
+                    // Little-endian signed integers; 8-bit WAV samples are unsigned.
+                    int scaled = (int)Math.Round(value * ((1 << (bits - 1)) - 1)) + (bits == 8 ? 128 : 0);
+                    for (int b = 0; b < bytes; b++)
+                        data[i * bytes + b] = (byte)(scaled >> (8 * b));
                 }
             }
-            catch (Exception)
+            lock (sync)
             {
-                failed = true;
-            }
-            finally
-            {
+                if (stopped || failed)
+                    return;
                 try
                 {
-                    if (input != null)
-                    {
-                        input.Close();
-                    }
+                    input.Write(data, 0, data.Length);
+                    input.Flush();
                 }
                 catch (Exception)
                 {
+                    // The encoder quit (a broken pipe): drop the rest.
+                    failed = true;
                 }
             }
         }
 
-        private void DrainOutput()
-        {
-            var buffer = new byte[16384];
-            IntPtr native = IntPtr.Zero;
-            try
-            {
-                Stream output = process.StandardOutput.BaseStream;
-                int read;
-                while ((read = output.Read(buffer, 0, buffer.Length)) > 0)
-                {
-                    if (proc == null)
-                    {
-                        continue;
-                    }
-                    if (native == IntPtr.Zero)
-                    {
-                        native = Marshal.AllocHGlobal(buffer.Length);
-                    }
-                    Marshal.Copy(buffer, 0, native, read);
-                    try
-                    {
-                        proc(Handle, Channel.Handle, native, read, user);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                if (native != IntPtr.Zero)
-                {
-                    Marshal.FreeHGlobal(native);
-                }
-            }
-        }
-
-        private void DrainError()
-        {
-            try
-            {
-                Stream error = process.StandardError.BaseStream;
-                var buffer = new byte[4096];
-                while (error.Read(buffer, 0, buffer.Length) > 0)
-                {
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        /// <summary>Closes the encoder's input after the queued data and waits for it to finish.</summary>
-        public void Stop(int timeoutMs)
+        public void Stop()
         {
             lock (sync)
             {
                 if (stopped)
-                {
                     return;
-                }
                 stopped = true;
-            }
-            queue.CompleteAdding();
-            var clock = Stopwatch.StartNew();
-            if (writer != null)
-            {
-                writer.Join(timeoutMs);
-            }
-            else
-            {
                 try
                 {
-                    process.StandardInput.Close();
+                    input.Close();
                 }
                 catch (Exception)
                 {
                 }
             }
-            int left = Math.Max(0, timeoutMs - (int)clock.ElapsedMilliseconds);
-            try
+            if (process.WaitForExit(5000))
+                process.Dispose();
+        }
+    }
+}
+
+namespace Un4seen.Bass.Misc
+{
+    public abstract class BaseEncoder
+    {
+        public enum BITRATE
+        {
+            kbps_8 = 8,
+            kbps_16 = 16,
+            kbps_24 = 24,
+            kbps_32 = 32,
+            kbps_40 = 40,
+            kbps_48 = 48,
+            kbps_56 = 56,
+            kbps_64 = 64,
+            kbps_80 = 80,
+            kbps_96 = 96,
+            kbps_112 = 112,
+            kbps_128 = 128,
+            kbps_144 = 144,
+            kbps_160 = 160,
+            kbps_192 = 192,
+            kbps_224 = 224,
+            kbps_256 = 256,
+            kbps_320 = 320
+        }
+
+        protected BaseEncoder(int channel)
+        {
+            ChannelHandle = channel;
+        }
+
+        public int ChannelHandle { get; set; }
+
+        public string OutputFile { get; set; }
+
+        public int EncoderHandle { get; private set; }
+
+        public bool IsActive => BassEnc.BASS_Encode_IsActive(EncoderHandle) == BASSActive.BASS_ACTIVE_PLAYING;
+
+        public abstract string EncoderCommandLine { get; }
+
+        /// <summary>Encodes ChannelHandle into OutputFile from 16-bit samples; paused is ignored.</summary>
+        public virtual bool Start(ENCODEPROC proc, IntPtr user, bool paused)
+        {
+            if (IsActive || string.IsNullOrEmpty(OutputFile))
+                return false;
+            EncoderHandle = BassEnc.BASS_Encode_Start(ChannelHandle, EncoderCommandLine, BASSEncode.BASS_ENCODE_FP_16BIT, proc, user);
+            return EncoderHandle != 0;
+        }
+
+        public virtual bool Stop()
+        {
+            bool stopped = BassEnc.BASS_Encode_Stop(EncoderHandle);
+            EncoderHandle = 0;
+            return stopped;
+        }
+
+        /// <summary>
+        /// The path as one double-quoted /bin/sh word. Backslashes become slashes, as MONO_IOMAP=all
+        /// reads them in the application's own paths.
+        /// </summary>
+        protected static string QuotePath(string path)
+        {
+            var quoted = new StringBuilder("\"");
+            foreach (char c in (path ?? string.Empty).Replace('\\', '/'))
             {
-                if (process.WaitForExit(left))
-                {
-                    // Let the readers take the last output, then release the process.
-                    outputReader.Join(1000);
-                    errorReader.Join(1000);
-                    process.Dispose();
-                }
+                if (c == '"' || c == '$' || c == '`')
+                    quoted.Append('\\');
+                quoted.Append(c);
             }
-            catch (Exception)
+            return quoted.Append('"').ToString();
+        }
+    }
+
+    /// <summary>MP3 through lame.</summary>
+    public class EncoderLAME : BaseEncoder
+    {
+        public enum LAMEMode
+        {
+            Default,
+            Stereo,
+            JointStereo,
+            ForcedJointStereo,
+            DualMono,
+            Mono
+        }
+
+        public enum LAMEQuality
+        {
+            Q0,
+            Q1,
+            Q2,
+            Q3,
+            Q4,
+            Q5,
+            Q6,
+            Q7,
+            Q8,
+            Q9,
+            Quality,
+            Speed,
+            None
+        }
+
+        public EncoderLAME(int channel)
+            : base(channel)
+        {
+        }
+
+        /// <summary>Constant bitrate in kbps (-b); 0 or less leaves lame's default.</summary>
+        public int LAME_Bitrate { get; set; } = 128;
+
+        public LAMEMode LAME_Mode { get; set; } = LAMEMode.Default;
+
+        public LAMEQuality LAME_Quality { get; set; } = LAMEQuality.None;
+
+        /// <summary>Variable bitrate: -V with the Q0..Q9 quality (4 otherwise) instead of -b.</summary>
+        public bool LAME_UseVBR { get; set; }
+
+        public override string EncoderCommandLine
+        {
+            get
             {
+                var line = new StringBuilder("lame --quiet");
+                if (LAME_Mode != LAMEMode.Default)
+                {
+                    // Stereo, JointStereo, ForcedJointStereo, DualMono, Mono.
+                    line.Append(" -m ").Append("sjfdm"[(int)LAME_Mode - 1]);
+                }
+                bool numbered = LAME_Quality <= LAMEQuality.Q9;
+                if (LAME_UseVBR)
+                    line.Append(" -V ").Append(numbered ? (int)LAME_Quality : 4);
+                else if (LAME_Bitrate > 0)
+                    line.Append(" -b ").Append(LAME_Bitrate);
+                if (numbered)
+                    line.Append(" -q ").Append((int)LAME_Quality);
+                else if (LAME_Quality == LAMEQuality.Quality)
+                    line.Append(" -h");
+                else if (LAME_Quality == LAMEQuality.Speed)
+                    line.Append(" -f");
+                return line.Append(" - ").Append(QuotePath(OutputFile)).ToString();
+            }
+        }
+    }
+
+    /// <summary>Ogg Vorbis through oggenc (vorbis-tools).</summary>
+    public class EncoderOGG : BaseEncoder
+    {
+        public EncoderOGG(int channel)
+            : base(channel)
+        {
+        }
+
+        /// <summary>Nominal bitrate in kbps (-b); 0 or less leaves oggenc's default.</summary>
+        public int OGG_Bitrate { get; set; } = 128;
+
+        /// <summary>Quality -1..10 (-q), used when OGG_UseQualityMode is set.</summary>
+        public float OGG_Quality { get; set; } = 4f;
+
+        public bool OGG_UseQualityMode { get; set; }
+
+        public override string EncoderCommandLine
+        {
+            get
+            {
+                var line = new StringBuilder("oggenc --quiet --ignorelength");
+                if (OGG_UseQualityMode)
+                    line.Append(" -q ").Append(OGG_Quality.ToString(CultureInfo.InvariantCulture));
+                else if (OGG_Bitrate > 0)
+                    line.Append(" -b ").Append(OGG_Bitrate);
+                return line.Append(" -o ").Append(QuotePath(OutputFile)).Append(" -").ToString();
             }
         }
     }

@@ -1,8 +1,8 @@
-// Stand-in for the BASS audio library: one stream channel. A background thread decodes the source
-// at real-time pace, runs the equalizer bands, keeps the latest samples for the FFT, hands each
-// block to the encoders and counts the position; the block then goes to the stand-in sound device,
-// which only applies volume and panning and drops it.
+// Stand-in for the BASS audio library: one stream channel. Its thread decodes the source at
+// real-time pace, runs the equalizer bands, keeps the latest samples for the FFT and hands each
+// block to the encoders; the stand-in sound device then drops the block.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using Un4seen.Bass.AddOn.Enc;
@@ -12,82 +12,68 @@ namespace Un4seen.Bass
     internal sealed class Channel
     {
         private const int BlockFrames = 1024;
-        private const int HistoryFrames = 8192;
+        private const int HistoryFrames = 4096;
 
         private readonly object gate = new object();
-        private readonly object historyLock = new object();
-        private readonly Func<AudioDecoder> reopen;
-        private readonly int decoderChannels;
-        private readonly float[] monoHistory = new float[HistoryFrames];
-        private readonly float[] history;
-        private readonly float[] device;
-        private AudioDecoder decoder;
+        private readonly float[] history = new float[HistoryFrames];
+        private readonly Decoder decoder;
         private int historyPos;
         private Thread thread;
         private bool playing;
         private bool paused;
         private bool ended;
         private bool freed;
-        private bool restartRequested;
         private long positionFrames;
         private long lengthFrames;
-        private int playbackRate;
-        private int volume = 100;
-        private int pan;
-        private PeakingEq[] effects = new PeakingEq[0];
-        private EncoderJob[] encoders = new EncoderJob[0];
 
-        public Channel(int handle, string name, BASSChannelType type, BASSStream flags, AudioDecoder decoder, NetSource net, Func<AudioDecoder> reopen)
+        public Channel(string name, Decoder decoder, NetStream net, BASSStream flags)
         {
-            Handle = handle;
             Name = name;
-            CType = type;
-            Flags = flags;
             Net = net;
             this.decoder = decoder;
-            this.reopen = reopen;
-            decoderChannels = decoder.Channels;
             Freq = decoder.SampleRate;
-            Chans = (flags & BASSStream.BASS_SAMPLE_MONO) != 0 ? 1 : decoderChannels;
-            BytesPerSample = (flags & BASSStream.BASS_SAMPLE_FLOAT) != 0 ? 4 : (flags & BASSStream.BASS_SAMPLE_8BITS) != 0 ? 1 : 2;
-            lengthFrames = decoder.TotalFrames;
-            playbackRate = Freq;
-            history = new float[HistoryFrames * Chans];
-            device = new float[BlockFrames * Chans];
+            Chans = decoder.Channels;
+            CType = decoder.IsOgg ? BASSChannelType.BASS_CTYPE_STREAM_OGG : BASSChannelType.BASS_CTYPE_STREAM_MP3;
+            BytesPerSample = (flags & BASSStream.BASS_SAMPLE_FLOAT) != 0 ? 4 : 2;
+            lengthFrames = Math.Max(0, decoder.TotalFrames);
         }
 
-        public int Handle { get; private set; }
+        public string Name { get; }
 
-        public string Name { get; private set; }
+        public NetStream Net { get; }
 
-        public BASSChannelType CType { get; private set; }
+        public int Freq { get; }
 
-        public BASSStream Flags { get; private set; }
+        public int Chans { get; }
 
-        public NetSource Net { get; private set; }
+        public BASSChannelType CType { get; }
 
-        public int Freq { get; private set; }
+        public int BytesPerSample { get; }
 
-        public int Chans { get; private set; }
+        public int Volume { get; set; } = 100;
 
-        /// <summary>1, 2 or 4: the size of one sample in the channel's format.</summary>
-        public int BytesPerSample { get; private set; }
+        public int Pan { get; set; }
+
+        public List<PeakingEq> Effects { get; } = new List<PeakingEq>();
+
+        public List<EncoderJob> Encoders { get; } = new List<EncoderJob>();
 
         public long Position
         {
-            get { lock (gate) { return positionFrames * Chans * BytesPerSample; } }
+            get
+            {
+                lock (gate)
+                    return positionFrames * Chans * BytesPerSample;
+            }
         }
 
-        /// <summary>File streams: their length; URL streams: 0 until the data has ended, then the total played.</summary>
+        /// <summary>Files: their length. URL streams: 0 until the data ends. At the end: what was played.</summary>
         public long Length
         {
             get
             {
                 lock (gate)
-                {
-                    long frames = lengthFrames < 0 ? 0 : lengthFrames;
-                    return frames * Chans * BytesPerSample;
-                }
+                    return lengthFrames * Chans * BytesPerSample;
             }
         }
 
@@ -98,209 +84,45 @@ namespace Un4seen.Bass
                 lock (gate)
                 {
                     if (playing)
-                    {
                         return Net != null && Net.Stalled ? BASSActive.BASS_ACTIVE_STALLED : BASSActive.BASS_ACTIVE_PLAYING;
-                    }
                     return paused ? BASSActive.BASS_ACTIVE_PAUSED : BASSActive.BASS_ACTIVE_STOPPED;
                 }
             }
         }
 
-        public bool Play(bool restart)
+        public bool Play()
         {
             lock (gate)
             {
-                if (freed)
-                {
-                    return Bass.Fail(BASSError.BASS_ERROR_HANDLE);
-                }
-                if (restart || ended)
-                {
-                    if (Net != null)
-                    {
-                        // A network stream cannot go back: restart has no effect, an ended one stays ended.
-                        if (ended)
-                        {
-                            return Bass.Fail(BASSError.BASS_ERROR_ENDED);
-                        }
-                    }
-                    else
-                    {
-                        restartRequested = true;
-                        ended = false;
-                        positionFrames = 0;
-                        lengthFrames = decoder != null ? decoder.TotalFrames : lengthFrames;
-                    }
-                }
+                if (freed || ended)
+                    return false;
                 playing = true;
                 paused = false;
                 if (thread == null)
                 {
-                    thread = new Thread(Run);
-                    thread.IsBackground = true;
-                    thread.Name = "BASS channel " + Handle;
+                    thread = new Thread(Run) { IsBackground = true, Name = "BASS channel" };
                     thread.Start();
                 }
                 Monitor.PulseAll(gate);
-                return Bass.Succeed();
-            }
-        }
-
-        public bool Pause()
-        {
-            lock (gate)
-            {
-                if (!playing)
-                {
-                    return Bass.Fail(BASSError.BASS_ERROR_NOPLAY);
-                }
-                playing = false;
-                paused = true;
-                Monitor.PulseAll(gate);
-                return Bass.Succeed();
-            }
-        }
-
-        public bool Stop()
-        {
-            lock (gate)
-            {
-                playing = false;
-                paused = false;
-                Monitor.PulseAll(gate);
-                return Bass.Succeed();
-            }
-        }
-
-        public void SetAttributes(int freq, int newVolume, int newPan)
-        {
-            lock (gate)
-            {
-                if (freq == 0)
-                {
-                    playbackRate = Freq;
-                }
-                else if (freq > 0)
-                {
-                    playbackRate = Math.Max(100, Math.Min(200000, freq));
-                }
-                if (newVolume >= 0)
-                {
-                    volume = Math.Min(100, newVolume);
-                }
-                if (newPan >= -100)
-                {
-                    pan = Math.Min(100, newPan);
-                }
-            }
-        }
-
-        public void GetAttributes(out int freq, out int currentVolume, out int currentPan)
-        {
-            lock (gate)
-            {
-                freq = playbackRate;
-                currentVolume = volume;
-                currentPan = pan;
-            }
-        }
-
-        public void AddEffect(PeakingEq effect)
-        {
-            lock (gate)
-            {
-                var list = new PeakingEq[effects.Length + 1];
-                int i = 0;
-                // Higher priority runs first; equal priorities keep the order they were added in.
-                while (i < effects.Length && effects[i].Priority >= effect.Priority)
-                {
-                    list[i] = effects[i];
-                    i++;
-                }
-                list[i] = effect;
-                Array.Copy(effects, i, list, i + 1, effects.Length - i);
-                effects = list;
-            }
-        }
-
-        public bool RemoveEffect(PeakingEq effect)
-        {
-            lock (gate)
-            {
-                int index = Array.IndexOf(effects, effect);
-                if (index < 0)
-                {
-                    return false;
-                }
-                var list = new PeakingEq[effects.Length - 1];
-                Array.Copy(effects, 0, list, 0, index);
-                Array.Copy(effects, index + 1, list, index, effects.Length - index - 1);
-                effects = list;
                 return true;
             }
         }
 
-        public PeakingEq[] Effects
-        {
-            get { lock (gate) { return effects; } }
-        }
-
-        public void AddEncoder(EncoderJob encoder)
+        /// <summary>Pause (only while playing) or stop.</summary>
+        public bool Halt(bool pause)
         {
             lock (gate)
             {
-                var list = new EncoderJob[encoders.Length + 1];
-                Array.Copy(encoders, list, encoders.Length);
-                list[encoders.Length] = encoder;
-                encoders = list;
+                if (pause && !playing)
+                    return false;
+                playing = false;
+                paused = pause;
+                Monitor.PulseAll(gate);
+                return true;
             }
         }
 
-        public void RemoveEncoder(EncoderJob encoder)
-        {
-            lock (gate)
-            {
-                encoders = Array.FindAll(encoders, e => e != encoder);
-            }
-        }
-
-        public EncoderJob[] Encoders
-        {
-            get { lock (gate) { return encoders; } }
-        }
-
-        /// <summary>FFT magnitudes of the latest fftSize samples played, mixed to mono.</summary>
-        public float[] GetFft(int fftSize)
-        {
-            var samples = new float[fftSize];
-            lock (historyLock)
-            {
-                for (int i = 0; i < fftSize; i++)
-                {
-                    samples[i] = monoHistory[(historyPos - fftSize + i + HistoryFrames) % HistoryFrames];
-                }
-            }
-            return Fft.Magnitudes(samples);
-        }
-
-        /// <summary>Copies up to count of the latest interleaved float samples; returns how many.</summary>
-        public int GetLatestSamples(float[] buffer, int count)
-        {
-            count = Math.Min(Math.Min(count, buffer.Length), history.Length);
-            count -= count % Chans;
-            lock (historyLock)
-            {
-                int startFrame = historyPos - count / Chans + HistoryFrames;
-                for (int i = 0; i < count; i++)
-                {
-                    int frame = (startFrame + i / Chans) % HistoryFrames;
-                    buffer[i] = history[frame * Chans + i % Chans];
-                }
-            }
-            return count;
-        }
-
-        /// <summary>Stops playback for good, closes the connection and stops the encoders.</summary>
+        /// <summary>Ends playback for good, closes the connection and stops the encoders.</summary>
         public void Free()
         {
             lock (gate)
@@ -309,275 +131,249 @@ namespace Un4seen.Bass
                 playing = false;
                 paused = false;
                 Monitor.PulseAll(gate);
-                if (thread == null && decoder != null)
-                {
+                if (thread == null)
                     decoder.Dispose();
-                    decoder = null;
-                }
             }
-            if (Net != null)
+            Net?.Dispose();
+            lock (Encoders)
             {
-                Net.Dispose();
+                foreach (EncoderJob encoder in Encoders)
+                    encoder.Stop();
+                Encoders.Clear();
             }
-            foreach (EncoderJob encoder in Encoders)
+        }
+
+        /// <summary>FFT magnitudes of the latest size samples played, mixed to mono.</summary>
+        public float[] GetFft(int size)
+        {
+            var samples = new float[size];
+            lock (history)
             {
-                BassEnc.StopJob(encoder);
+                for (int i = 0; i < size; i++)
+                    samples[i] = history[(historyPos - size + i + HistoryFrames) % HistoryFrames];
             }
-            foreach (PeakingEq effect in Effects)
-            {
-                Registry.RemoveEffect(effect.Handle);
-            }
+            return Fft.Magnitudes(samples);
         }
 
         private void Run()
         {
-            var block = new float[BlockFrames * Math.Max(decoderChannels, Chans)];
-            int frames = 0;
+            var block = new float[BlockFrames * Chans];
             var clock = new Stopwatch();
             double paced = 0;
-            bool resetClock = true;
             try
             {
                 while (true)
                 {
-                    bool reopenNow;
                     lock (gate)
                     {
-                        while (!freed && !playing)
+                        if (!playing)
                         {
-                            Monitor.Wait(gate);
-                            resetClock = true;
+                            while (!playing && !freed)
+                                Monitor.Wait(gate);
+                            clock.Reset();
                         }
                         if (freed)
-                        {
-                            break;
-                        }
-                        reopenNow = restartRequested;
-                        restartRequested = false;
+                            return;
                     }
-                    if (reopenNow)
-                    {
-                        frames = 0;
-                        Reopen();
-                        resetClock = true;
-                    }
-                    if (frames == 0)
-                    {
-                        frames = ReadBlock(block);
-                        if (frames <= 0)
-                        {
-                            frames = 0;
-                            if (OnEnded())
-                            {
-                                break;
-                            }
-                            continue;
-                        }
-                    }
-                    int rate;
-                    lock (gate)
-                    {
-                        if (freed)
-                        {
-                            break;
-                        }
-                        if (!playing || restartRequested)
-                        {
-                            // Paused or stopped while decoding: keep the block for when play resumes.
-                            continue;
-                        }
-                        rate = playbackRate;
-                    }
+                    int frames = decoder.ReadFrames(block, BlockFrames);
+                    if (frames <= 0)
+                        return;
                     Process(block, frames);
                     lock (gate)
-                    {
                         positionFrames += frames;
-                    }
-                    if (resetClock)
+                    if (!clock.IsRunning)
                     {
-                        clock.Restart();
+                        clock.Start();
                         paced = 0;
-                        resetClock = false;
                     }
-                    paced += (double)frames / rate;
-                    frames = 0;
+                    paced += (double)frames / Freq;
                     double ahead = paced - clock.Elapsed.TotalSeconds;
                     if (ahead < -0.25)
                     {
                         // Fell behind (waiting for the network): go on from now instead of catching up.
-                        resetClock = true;
+                        clock.Reset();
                     }
                     else if (ahead > 0)
                     {
-                        SleepWhilePlaying(ahead);
+                        // Pause, Stop and Free wake the thread early.
+                        lock (gate)
+                            Monitor.Wait(gate, TimeSpan.FromSeconds(ahead));
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Debug.WriteLine("BASS stand-in: channel " + Handle + " failed: " + e.Message);
+                // Undecodable data: the end of the stream.
+            }
+            finally
+            {
+                decoder.Dispose();
                 lock (gate)
                 {
                     ended = true;
                     playing = false;
                     paused = false;
+                    // The length is what was really played, so that position and length meet exactly.
+                    lengthFrames = positionFrames;
                 }
             }
-            finally
-            {
-                lock (gate)
-                {
-                    if (decoder != null)
-                    {
-                        decoder.Dispose();
-                        decoder = null;
-                    }
-                    thread = null;
-                }
-            }
-        }
-
-        private void SleepWhilePlaying(double seconds)
-        {
-            DateTime until = DateTime.UtcNow.AddSeconds(seconds);
-            lock (gate)
-            {
-                while (playing && !freed && !restartRequested)
-                {
-                    int left = (int)Math.Ceiling((until - DateTime.UtcNow).TotalMilliseconds);
-                    if (left <= 0)
-                    {
-                        return;
-                    }
-                    Monitor.Wait(gate, left);
-                }
-            }
-        }
-
-        private void Reopen()
-        {
-            AudioDecoder fresh = null;
-            try
-            {
-                fresh = reopen != null ? reopen() : null;
-            }
-            catch (Exception)
-            {
-            }
-            lock (gate)
-            {
-                if (decoder != null)
-                {
-                    decoder.Dispose();
-                }
-                decoder = fresh;
-                positionFrames = 0;
-                if (fresh != null)
-                {
-                    lengthFrames = fresh.TotalFrames;
-                }
-            }
-        }
-
-        /// <summary>Decodes the next block in the channel's channel count; 0 at the end of the data.</summary>
-        private int ReadBlock(float[] block)
-        {
-            AudioDecoder current;
-            lock (gate)
-            {
-                current = decoder;
-            }
-            if (current == null)
-            {
-                return 0;
-            }
-            int frames;
-            try
-            {
-                frames = current.ReadFrames(block, BlockFrames);
-            }
-            catch (Exception)
-            {
-                // Undecodable data: treat it as the end of the stream.
-                return 0;
-            }
-            if (frames > 0 && Chans == 1 && decoderChannels > 1)
-            {
-                for (int f = 0; f < frames; f++)
-                {
-                    float sum = 0f;
-                    for (int c = 0; c < decoderChannels; c++)
-                    {
-                        sum += block[f * decoderChannels + c];
-                    }
-                    block[f] = sum / decoderChannels;
-                }
-            }
-            return frames;
-        }
-
-        /// <summary>Marks the end of the data; true when the channel freed itself (AUTOFREE).</summary>
-        private bool OnEnded()
-        {
-            lock (gate)
-            {
-                if (freed)
-                {
-                    return true;
-                }
-                ended = true;
-                playing = false;
-                paused = false;
-                // The length is what was really played, so that position and length meet exactly.
-                lengthFrames = positionFrames;
-                Monitor.PulseAll(gate);
-            }
-            if ((Flags & BASSStream.BASS_STREAM_AUTOFREE) != 0)
-            {
-                Registry.FreeChannel(Handle);
-                return true;
-            }
-            return false;
         }
 
         private void Process(float[] block, int frames)
         {
-            foreach (PeakingEq effect in Effects)
+            lock (Effects)
             {
-                effect.Process(block, frames, Chans, Freq);
+                foreach (PeakingEq effect in Effects)
+                    effect.Process(block, frames, Chans);
             }
-            lock (historyLock)
+            lock (history)
             {
                 for (int f = 0; f < frames; f++)
                 {
                     float sum = 0f;
                     for (int c = 0; c < Chans; c++)
-                    {
-                        float value = block[f * Chans + c];
-                        history[historyPos * Chans + c] = value;
-                        sum += value;
-                    }
-                    monoHistory[historyPos] = sum / Chans;
+                        sum += block[f * Chans + c];
+                    history[historyPos] = sum / Chans;
                     historyPos = (historyPos + 1) % HistoryFrames;
                 }
             }
-            foreach (EncoderJob encoder in Encoders)
+            lock (Encoders)
             {
-                encoder.Feed(block, frames, Chans);
+                foreach (EncoderJob encoder in Encoders)
+                    encoder.Feed(block, frames * Chans);
             }
-            // The stand-in sound device: volume and panning are applied, then the block is dropped.
-            float left;
-            float right;
-            lock (gate)
+        }
+    }
+
+    /// <summary>One BASS_FX_PARAMEQ band: a biquad designed with the audio-EQ cookbook formulas.</summary>
+    internal sealed class PeakingEq
+    {
+        private readonly object sync = new object();
+        private readonly double[] z1;
+        private readonly double[] z2;
+        private double b0, b1, b2, a1, a2;
+        private bool flat = true;
+
+        public PeakingEq(Channel owner)
+        {
+            Owner = owner;
+            z1 = new double[owner.Chans];
+            z2 = new double[owner.Chans];
+        }
+
+        public Channel Owner { get; }
+
+        /// <summary>The gain is clamped to -15..15 dB, the centre kept below 45% of the sample rate.</summary>
+        public void SetParameters(float center, float bandwidth, float gain)
+        {
+            int rate = Owner.Freq;
+            gain = Math.Max(-15f, Math.Min(15f, gain));
+            double w0 = 2 * Math.PI * Math.Max(10.0, Math.Min(center, rate * 0.45)) / rate;
+            double octaves = Math.Max(1f, Math.Min(bandwidth, 36f)) / 12.0;
+            double a = Math.Pow(10, gain / 40.0);
+            double alpha = Math.Sin(w0) * Math.Sinh(Math.Log(2) / 2 * octaves * w0 / Math.Sin(w0));
+            double a0 = 1 + alpha / a;
+            lock (sync)
             {
-                float level = volume / 100f;
-                left = level * (pan > 0 ? (100 - pan) / 100f : 1f);
-                right = level * (pan < 0 ? (100 + pan) / 100f : 1f);
+                b0 = (1 + alpha * a) / a0;
+                b1 = -2 * Math.Cos(w0) / a0;
+                b2 = (1 - alpha * a) / a0;
+                a1 = b1;
+                a2 = (1 - alpha / a) / a0;
+                flat = gain == 0f;
             }
-            for (int i = 0; i < frames * Chans; i++)
+        }
+
+        /// <summary>Filters interleaved samples in place.</summary>
+        public void Process(float[] samples, int frames, int channels)
+        {
+            lock (sync)
             {
-                device[i] = block[i] * (Chans == 1 ? (left + right) / 2 : i % Chans == 0 ? left : right);
+                if (flat)
+                {
+                    // Pass through, and forget the old state so switching the band on is clean.
+                    Array.Clear(z1, 0, channels);
+                    Array.Clear(z2, 0, channels);
+                    return;
+                }
+                for (int c = 0; c < channels; c++)
+                {
+                    double s1 = z1[c];
+                    double s2 = z2[c];
+                    for (int i = c; i < frames * channels; i += channels)
+                    {
+                        // Transposed direct form II.
+                        double x = samples[i];
+                        double y = b0 * x + s1;
+                        s1 = b1 * x - a1 * y + s2;
+                        s2 = b2 * x - a2 * y;
+                        samples[i] = (float)y;
+                    }
+                    // Flush denormals so that silence does not slow the filter down.
+                    z1[c] = Math.Abs(s1) < 1e-25 ? 0 : s1;
+                    z2[c] = Math.Abs(s2) < 1e-25 ? 0 : s2;
+                }
             }
+        }
+    }
+
+    internal static class Fft
+    {
+        /// <summary>
+        /// Magnitudes of the first n/2 bins of n real samples (Hann window), scaled so that a
+        /// full-scale sine gives about 1 at its bin.
+        /// </summary>
+        public static float[] Magnitudes(float[] samples)
+        {
+            int n = samples.Length;
+            var re = new double[n];
+            var im = new double[n];
+            for (int i = 0; i < n; i++)
+                re[i] = samples[i] * (0.5 - 0.5 * Math.Cos(2 * Math.PI * i / n));
+
+            // In-place radix-2 FFT: bit-reversal permutation, then the butterflies.
+            for (int i = 1, j = 0; i < n; i++)
+            {
+                int bit = n >> 1;
+                for (; (j & bit) != 0; bit >>= 1)
+                    j ^= bit;
+                j |= bit;
+                if (i < j)
+                {
+                    double t = re[i];
+                    re[i] = re[j];
+                    re[j] = t;
+                }
+            }
+            for (int size = 2; size <= n; size <<= 1)
+            {
+                double stepRe = Math.Cos(-2 * Math.PI / size);
+                double stepIm = Math.Sin(-2 * Math.PI / size);
+                for (int start = 0; start < n; start += size)
+                {
+                    double wRe = 1;
+                    double wIm = 0;
+                    for (int k = 0; k < size / 2; k++)
+                    {
+                        int a = start + k;
+                        int b = a + size / 2;
+                        double tRe = re[b] * wRe - im[b] * wIm;
+                        double tIm = re[b] * wIm + im[b] * wRe;
+                        re[b] = re[a] - tRe;
+                        im[b] = im[a] - tIm;
+                        re[a] += tRe;
+                        im[a] += tIm;
+                        double next = wRe * stepRe - wIm * stepIm;
+                        wIm = wRe * stepIm + wIm * stepRe;
+                        wRe = next;
+                    }
+                }
+            }
+
+            var result = new float[n / 2];
+            for (int k = 0; k < n / 2; k++)
+                result[k] = (float)(Math.Sqrt(re[k] * re[k] + im[k] * im[k]) * 4.0 / n);
+            return result;
         }
     }
 }
