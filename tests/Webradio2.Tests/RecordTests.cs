@@ -27,10 +27,41 @@ namespace Webradio2.Tests
 
 		private static bool Decodes(string file)
 		{
-			Process lame = Process.Start(new ProcessStartInfo("lame", "--decode \"" + file + "\" /dev/null") { UseShellExecute = false, RedirectStandardError = true });
-			lame.StandardError.ReadToEnd();
-			lame.WaitForExit();
-			return lame.ExitCode == 0 && new FileInfo(file).Length > 4000;
+			string args = file.EndsWith(".ogg") ? "oggdec -o /dev/null \"" + file + "\"" : "lame --decode \"" + file + "\" /dev/null";
+			Process decoder = Process.Start(new ProcessStartInfo("sh", "-c '" + args + "'") { UseShellExecute = false, RedirectStandardError = true });
+			decoder.StandardError.ReadToEnd();
+			decoder.WaitForExit();
+			return decoder.ExitCode == 0 && new FileInfo(file).Length > 4000;
+		}
+
+		private string RecordFor(string settings)
+		{
+			File.WriteAllText(TestRadio.ConfigFile("record.xml"), "<recording><base><recording_folder>" + folder + "</recording_folder>" + settings);
+			RadioBass radioBass = new RadioBass();
+			radioBass.InitBass();
+			radioBass.LoadStation(TestRadio.Url("/stream/3002/1"));
+			Record record = new Record(null);
+			record.Start(radioBass, false);
+			Thread.Sleep(2000);
+			record.Stop(radioBass.GetStream);
+			radioBass.Stop();
+			File.Delete(TestRadio.ConfigFile("record.xml"));
+			return Assert.Single(Directory.GetFiles(folder));
+		}
+
+		[Fact]
+		public void OggAndCustomEncodersRecordFilesThatDecode()
+		{
+			string ogg = RecordFor("<encoder>1</encoder><outfile_ext>.ogg</outfile_ext></base></recording>");
+			Assert.EndsWith(".ogg", ogg);
+			Assert.True(Decodes(ogg), ogg);
+			File.Delete(ogg);
+
+			string custom = RecordFor("<encoder>2</encoder><custom_encoder_index>0</custom_encoder_index><outfile_ext>.mp3</outfile_ext></base>"
+				+ "<custom_encoders><custom_encoder><name>lame 64</name><executable_path>lame</executable_path><arguments>--quiet -b 64 -</arguments>"
+				+ "<file_extension>.mp3</file_extension><custom_encoder_outputsampledata>1</custom_encoder_outputsampledata></custom_encoder></custom_encoders></recording>");
+			Assert.EndsWith(".mp3", custom);
+			Assert.True(Decodes(custom), custom);
 		}
 
 		[Fact]
