@@ -578,6 +578,10 @@ namespace Webradio2
             if (e.Button == MouseButtons.Right)
             {
                 tsmi = (ToolStripMenuItem)sender;
+                // Mono's drop-downs drop the ContextMenu given to them and close on a right click,
+                // so there the menu of the item's drop-down is shown here.
+                if (Type.GetType("Mono.Runtime") != null)
+                    (tsmi.Owner == mnuFavorites.DropDown ? favMenu : preMenu).Show(this, PointToClient(Cursor.Position));
             }
         }
 
@@ -732,7 +736,11 @@ namespace Webradio2
 			String saveDir = frmRecSettings.RecordingFolder;
 			if (!Directory.Exists(saveDir))
 				Directory.CreateDirectory(saveDir);
-			System.Diagnostics.Process.Start(saveDir);
+			// Mono's Process.Start tries to run a folder instead of opening it.
+			if (Type.GetType("Mono.Runtime") != null)
+				System.Diagnostics.Process.Start("xdg-open", "\"" + saveDir.Replace('\\', '/') + "\"");
+			else
+				System.Diagnostics.Process.Start(saveDir);
 		}
 
 		private void mnuProxy_Click(object sender, EventArgs e)
