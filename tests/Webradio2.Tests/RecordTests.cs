@@ -34,64 +34,60 @@ namespace Webradio2.Tests
 			return decoder.ExitCode == 0 && new FileInfo(file).Length > 4000;
 		}
 
-		private string RecordFor(string settings)
-		{
-			File.WriteAllText(TestRadio.ConfigFile("record.xml"), "<recording><base><recording_folder>" + folder + "</recording_folder>" + settings);
-			RadioBass radioBass = new RadioBass();
-			radioBass.InitBass();
-			radioBass.LoadStation(TestRadio.Url("/stream/3002/1"));
-			Record record = new Record(null);
-			record.Start(radioBass, false);
-			Thread.Sleep(2000);
-			record.Stop(radioBass.GetStream);
-			radioBass.Stop();
-			File.Delete(TestRadio.ConfigFile("record.xml"));
-			return Assert.Single(Directory.GetFiles(folder));
-		}
-
-		[Fact]
-		public void OggAndCustomEncodersRecordFilesThatDecode()
-		{
-			string ogg = RecordFor("<encoder>1</encoder><outfile_ext>.ogg</outfile_ext></base></recording>");
-			Assert.EndsWith(".ogg", ogg);
-			Assert.True(Decodes(ogg), ogg);
-			File.Delete(ogg);
-
-			string custom = RecordFor("<encoder>2</encoder><custom_encoder_index>0</custom_encoder_index><outfile_ext>.mp3</outfile_ext></base>"
-				+ "<custom_encoders><custom_encoder><name>lame 64</name><executable_path>lame</executable_path><arguments>--quiet -b 64 -</arguments>"
-				+ "<file_extension>.mp3</file_extension><custom_encoder_outputsampledata>1</custom_encoder_outputsampledata></custom_encoder></custom_encoders></recording>");
-			Assert.EndsWith(".mp3", custom);
-			Assert.True(Decodes(custom), custom);
-		}
-
-		[Fact]
-		public void RecordingOfAFreshInstallIsAnMp3ThatDecodes()
+		private static RadioBass Tune(string path)
 		{
 			RadioBass radioBass = new RadioBass();
 			radioBass.InitBass();
-			radioBass.LoadStation(TestRadio.Url("/stream/1002/1"));
+			radioBass.LoadStation(TestRadio.Url(path));
 			TestRadio.WaitFor(() => radioBass.GetStationInfo.Title != "n/a", 5);
+			return radioBass;
+		}
+
+		/// <summary>
+		/// Records two seconds with the given record settings (none: a fresh install) and returns
+		/// the one file, which must decode.
+		/// </summary>
+		private string RecordFor(string settings, out string title)
+		{
+			if (settings != null)
+				File.WriteAllText(TestRadio.ConfigFile("record.xml"), "<recording><base><recording_folder>" + folder + "</recording_folder>" + settings);
+			RadioBass radioBass = Tune("/stream/3002/1");
+			title = radioBass.GetStationInfo.Artist + " - " + radioBass.GetStationInfo.Title;
 			Record record = new Record(null);
-			string title = radioBass.GetStationInfo.Artist + " - " + radioBass.GetStationInfo.Title;
 			record.Start(radioBass, false);
 			Assert.True(record.Recording);
 			Thread.Sleep(2000);
 			record.Stop(radioBass.GetStream);
 			radioBass.Stop();
+			File.Delete(TestRadio.ConfigFile("record.xml"));
+			string file = Assert.Single(Directory.GetFiles(folder));
+			Assert.True(Decodes(file), file);
+			File.Delete(file);
+			return Path.GetFileName(file);
+		}
 
-			string[] files = Directory.GetFiles(folder, "*.mp3");
-			Assert.Single(files);
-			Assert.Equal(title + ".mp3", Path.GetFileName(files[0]));
-			Assert.True(Decodes(files[0]));
+		[Fact]
+		public void RecordingOfAFreshInstallIsAnMp3NamedAfterTheTitle()
+		{
+			string title;
+			string file = RecordFor(null, out title);
+			Assert.Equal(title + ".mp3", file);
+		}
+
+		[Fact]
+		public void OggAndCustomEncodersRecordFilesThatDecode()
+		{
+			string title;
+			Assert.EndsWith(".ogg", RecordFor("<encoder>1</encoder><outfile_ext>.ogg</outfile_ext></base></recording>", out title));
+			Assert.EndsWith(".mp3", RecordFor("<encoder>2</encoder><custom_encoder_index>0</custom_encoder_index><outfile_ext>.mp3</outfile_ext></base>"
+				+ "<custom_encoders><custom_encoder><name>lame 64</name><executable_path>lame</executable_path><arguments>--quiet -b 64 -</arguments>"
+				+ "<file_extension>.mp3</file_extension><custom_encoder_outputsampledata>1</custom_encoder_outputsampledata></custom_encoder></custom_encoders></recording>", out title));
 		}
 
 		[Fact]
 		public void SplitStartsAFileForEachTitle()
 		{
-			RadioBass radioBass = new RadioBass();
-			radioBass.InitBass();
-			radioBass.LoadStation(TestRadio.Url("/stream/1003/1"));
-			TestRadio.WaitFor(() => radioBass.GetStationInfo.Title != "n/a", 5);
+			RadioBass radioBass = Tune("/stream/1003/1");
 			Record record = new Record(null);
 			record.Start(radioBass, true);
 			TestRadio.WaitFor(() => { record.Split(radioBass, true); return Directory.GetFiles(folder).Length > 1; }, 10);
