@@ -465,13 +465,12 @@ namespace Webradio2 {
                         File.Delete(presetFileGz + ".bak");
                     }
                     else {
-                        // With no backup, the embedded resource is written to presetFile and
-                        // passed through CreateGZip, which compresses the bytes again as they are.
+                        // With no backup, the embedded resource, already gzip, is written
+                        // straight to presetFileGz.
                         Stream embeddedPresetz = Assembly.GetExecutingAssembly().GetManifestResourceStream("Webradio2.presets.xml.gz");
                         byte[] presets = new byte[embeddedPresetz.Length];
                         embeddedPresetz.Read(presets, 0, presets.Length);
-                        File.WriteAllBytes(presetFile, presets);
-                        CreateGZip();
+                        File.WriteAllBytes(presetFileGz, presets);
                     }
                 }
                 catch {
