@@ -55,8 +55,8 @@ namespace Webradio2
 			get
 			{
 				// Returns the entry at selectedCustomEncoder, which comes from the settings file.
-				// If the list is shorter than that index, it returns null.
-				if(customEncoders.Count > selectedCustomEncoder)
+				// If that index is not in the list (-1 when none is chosen), it returns null.
+				if(selectedCustomEncoder >= 0 && customEncoders.Count > selectedCustomEncoder)
 					return (CustomEncoder)customEncoders[selectedCustomEncoder];
 				else
 					return null;

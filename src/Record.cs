@@ -24,9 +24,17 @@ namespace Webradio2
 			this.mainForm = mainForm;
 		}
 
+		/// <summary>
+		/// True while the recorded stream and its encoder run: freeing the stream (another
+		/// station, Stop playing) stops its encoder and so ends the recording.
+		/// </summary>
 		public bool Recording
 		{
-			get { return recording; }
+			get
+			{
+				return recording && Bass.BASS_ChannelIsActive(stream) != BASSActive.BASS_ACTIVE_STOPPED
+					&& (encoder != null ? encoder.IsActive : BassEnc.BASS_Encode_IsActive(customEncoder) != BASSActive.BASS_ACTIVE_STOPPED);
+			}
 		}
 
 		public void Start(RadioBass radioBass, bool split)

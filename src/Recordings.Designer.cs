@@ -372,7 +372,11 @@ namespace Webradio2 {
 		
 		void mnuOpen_Click(object sender, EventArgs e) {
 			if(lvFiles.SelectedItems.Count > 0)
-				System.Diagnostics.Process.Start(files[lvFiles.SelectedItems[0].Index].ToString());
+				// Mono's Process.Start tries to run the file instead of opening it.
+				if(Type.GetType("Mono.Runtime") != null)
+					System.Diagnostics.Process.Start("xdg-open", "\"" + files[lvFiles.SelectedItems[0].Index].ToString().Replace('\\', '/') + "\"");
+				else
+					System.Diagnostics.Process.Start(files[lvFiles.SelectedItems[0].Index].ToString());
 		}
 
 		void lvFiles_BeforeLabelEdit(object sender, LabelEditEventArgs e) {
