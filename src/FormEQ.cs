@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
+using Blue.Windows;
 using Un4seen.Bass;
 using Webradio2.Equalizer;
 
@@ -35,10 +36,13 @@ namespace Webradio2
 		private bool hasStream;
 		private float gain;
 		private bool settingGain;
+		private readonly StickyWindow stickyWindow;
 
 		public FormEQ()
 		{
 			InitializeComponent();
+			// It snaps to the main window, whose StickyWindow drags it along.
+			stickyWindow = new StickyWindow(this) { StickOnMove = true };
 			bands = new EQSlider[] { tbBand31, tbBand62, tbBand125, tbBand250, tbBand500, tbBand1k, tbBand2k, tbBand4k, tbBand8k, tbBand16k };
 			foreach (EQSlider band in bands)
 			{

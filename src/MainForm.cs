@@ -166,7 +166,10 @@ namespace Webradio2
                 // length 0 never advances by itself.
                 if (radioBass.GetStreamLength > 0)
 				    if (radioBass.GetStreamPosition == radioBass.GetStreamLength)
+				    {
 				        radioBass.GotoNext();
+				        InitEQ();
+				    }
 				notifyText = radioBass.GetStationInfo.Station + Environment.NewLine + fullInfoText;
 				if (mnuMSN.Checked)
 				    MSN.SendMSNMessage(true, MSN.Category.Music, fullInfoText);
@@ -335,6 +338,15 @@ namespace Webradio2
 		{
 			radioBass.Stop();
 			radioBass.LoadStation(o.ToString());
+			InitEQ();
+		}
+
+		/// <summary>
+		/// Runs after every move that opens a new stream handle: LoadStation, Next, Previous and
+		/// the automatic move at the end of a stream.
+		/// </summary>
+		private void InitEQ()
+		{
 			if (radioBass.GetStream != -1)
 			{
 			    frmEQ.InitEQ(radioBass.GetStream);
@@ -487,6 +499,9 @@ namespace Webradio2
 
 		private void MainForm_Resize(object sender, EventArgs e)
 		{
+			// Under Mono, the Show() of a restore from the tray raises Resize while still minimised.
+			if (Type.GetType("Mono.Runtime") != null && notifyIcon1.Visible)
+				return;
 			if (WindowState == FormWindowState.Minimized)
 			{
 				// Minimizing hides the window and leaves only the tray icon.
@@ -551,7 +566,7 @@ namespace Webradio2
 		{
 			if (loadThread != null)
                 loadThread.Abort();
-			loadThread = new Thread(radioBass.GotoPrevious);
+			loadThread = new Thread(delegate() { radioBass.GotoPrevious(); InitEQ(); });
 			loadThread.Start();
 		}
 
@@ -559,7 +574,7 @@ namespace Webradio2
 		{
             if (loadThread != null)
                 loadThread.Abort();
-            loadThread = new Thread(radioBass.GotoNext);
+            loadThread = new Thread(delegate() { radioBass.GotoNext(); InitEQ(); });
             loadThread.Start();
 		}
         
