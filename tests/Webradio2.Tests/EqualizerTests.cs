@@ -146,13 +146,13 @@ namespace Webradio2.Tests
 		}
 
 		/// <summary>
-		/// The largest FFT magnitude (BASS_DATA_FFT2048, 44.1 kHz) in the bins next to freq.
+		/// The largest FFT magnitude (BASS_DATA_FFT1024, 44.1 kHz) in the bins next to freq.
 		/// </summary>
 		private static float LevelAt(int stream, int freq)
 		{
-			float[] fft = new float[1024];
-			Assert.True(Bass.BASS_ChannelGetData(stream, fft, (int)BASSData.BASS_DATA_FFT2048) > 0);
-			int bin = (int)Math.Round(freq * 2048.0 / 44100);
+			float[] fft = new float[512];
+			Assert.True(Bass.BASS_ChannelGetData(stream, fft, (int)BASSData.BASS_DATA_FFT1024) > 0);
+			int bin = (int)Math.Round(freq * 1024.0 / 44100);
 			return Math.Max(fft[bin - 1], Math.Max(fft[bin], fft[bin + 1]));
 		}
 
