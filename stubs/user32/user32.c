@@ -38,31 +38,11 @@ void *GetSystemMenu(void *hWnd, int bRevert)
 	return &system_menu;
 }
 
-/* The gray/disable state of each item seen, so the previous state can be returned. */
-#define MAX_ITEMS 64
-static struct { void *menu; int id; int state; } items[MAX_ITEMS];
-static int item_count;
-
 int EnableMenuItem(void *hMenu, int uIDEnableItem, int uEnable)
 {
-	int i;
-	int previous;
-	for (i = 0; i < item_count; i++)
-	{
-		if (items[i].menu == hMenu && items[i].id == uIDEnableItem)
-		{
-			previous = items[i].state;
-			items[i].state = uEnable & 3; /* MF_GRAYED | MF_DISABLED */
-			return previous;
-		}
-	}
-	if (item_count < MAX_ITEMS)
-	{
-		items[item_count].menu = hMenu;
-		items[item_count].id = uIDEnableItem;
-		items[item_count].state = uEnable & 3;
-		item_count++;
-	}
+	(void)hMenu;
+	(void)uIDEnableItem;
+	(void)uEnable;
 	return 0; /* was enabled */
 }
 
@@ -88,21 +68,6 @@ void *FindWindowExW(void *hwndParent, void *hwndChildAfter, const unsigned short
 	if (hwndChildAfter == NULL && is_messenger_class(lpszClass))
 		return MESSENGER_WINDOW;
 	return NULL;
-}
-
-void *FindWindowEx(void *hwndParent, void *hwndChildAfter, const unsigned short *lpszClass, const unsigned short *lpszWindow)
-{
-	return FindWindowExW(hwndParent, hwndChildAfter, lpszClass, lpszWindow);
-}
-
-void *FindWindowW(const unsigned short *lpClassName, const unsigned short *lpWindowName)
-{
-	return FindWindowExW(NULL, NULL, lpClassName, lpWindowName);
-}
-
-void *FindWindow(const unsigned short *lpClassName, const unsigned short *lpWindowName)
-{
-	return FindWindowExW(NULL, NULL, lpClassName, lpWindowName);
 }
 
 static char *put_utf8(char *p, uint32_t c)
@@ -203,9 +168,4 @@ intptr_t SendMessageW(void *hWnd, unsigned int Msg, intptr_t wParam, intptr_t lP
 	else
 		write_line((const uint16_t *)cds->lpData, cds->cbData / 2);
 	return 1;
-}
-
-intptr_t SendMessage(void *hWnd, unsigned int Msg, intptr_t wParam, intptr_t lParam)
-{
-	return SendMessageW(hWnd, Msg, wParam, lParam);
 }
