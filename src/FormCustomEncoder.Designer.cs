@@ -32,14 +32,12 @@ namespace Webradio2
 			this.txtName = new System.Windows.Forms.TextBox();
 			this.lblExecutablePath = new System.Windows.Forms.Label();
 			this.txtExecutablePath = new System.Windows.Forms.TextBox();
-			this.buttExecutablePath = new System.Windows.Forms.Button();
 			this.lblArguments = new System.Windows.Forms.Label();
 			this.txtArguments = new System.Windows.Forms.TextBox();
 			this.lblFileExtension = new System.Windows.Forms.Label();
 			this.txtFileExtension = new System.Windows.Forms.TextBox();
 			this.lblOutputSampleData = new System.Windows.Forms.Label();
 			this.cbOutputSampleData = new System.Windows.Forms.ComboBox();
-			this.lblInfo = new System.Windows.Forms.Label();
 			this.buttOk = new System.Windows.Forms.Button();
 			this.buttCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -73,18 +71,8 @@ namespace Webradio2
 			// 
 			this.txtExecutablePath.Location = new System.Drawing.Point(15, 67);
 			this.txtExecutablePath.Name = "txtExecutablePath";
-			this.txtExecutablePath.Size = new System.Drawing.Size(236, 20);
+			this.txtExecutablePath.Size = new System.Drawing.Size(270, 20);
 			this.txtExecutablePath.TabIndex = 3;
-			// 
-			// buttExecutablePath
-			// 
-			this.buttExecutablePath.Location = new System.Drawing.Point(257, 65);
-			this.buttExecutablePath.Name = "buttExecutablePath";
-			this.buttExecutablePath.Size = new System.Drawing.Size(28, 23);
-			this.buttExecutablePath.TabIndex = 4;
-			this.buttExecutablePath.Text = "...";
-			this.buttExecutablePath.UseVisualStyleBackColor = true;
-			this.buttExecutablePath.Click += new System.EventHandler(this.buttExecutablePath_Click);
 			// 
 			// lblArguments
 			// 
@@ -92,7 +80,7 @@ namespace Webradio2
 			this.lblArguments.Location = new System.Drawing.Point(12, 93);
 			this.lblArguments.Name = "lblArguments";
 			this.lblArguments.Size = new System.Drawing.Size(57, 13);
-			this.lblArguments.TabIndex = 5;
+			this.lblArguments.TabIndex = 4;
 			this.lblArguments.Text = "Arguments";
 			// 
 			// txtArguments
@@ -100,7 +88,7 @@ namespace Webradio2
 			this.txtArguments.Location = new System.Drawing.Point(15, 109);
 			this.txtArguments.Name = "txtArguments";
 			this.txtArguments.Size = new System.Drawing.Size(270, 20);
-			this.txtArguments.TabIndex = 6;
+			this.txtArguments.TabIndex = 5;
 			// 
 			// lblFileExtension
 			// 
@@ -108,7 +96,7 @@ namespace Webradio2
 			this.lblFileExtension.Location = new System.Drawing.Point(12, 135);
 			this.lblFileExtension.Name = "lblFileExtension";
 			this.lblFileExtension.Size = new System.Drawing.Size(72, 13);
-			this.lblFileExtension.TabIndex = 7;
+			this.lblFileExtension.TabIndex = 6;
 			this.lblFileExtension.Text = "File extension";
 			// 
 			// txtFileExtension
@@ -116,7 +104,7 @@ namespace Webradio2
 			this.txtFileExtension.Location = new System.Drawing.Point(15, 151);
 			this.txtFileExtension.Name = "txtFileExtension";
 			this.txtFileExtension.Size = new System.Drawing.Size(80, 20);
-			this.txtFileExtension.TabIndex = 8;
+			this.txtFileExtension.TabIndex = 7;
 			// 
 			// lblOutputSampleData
 			// 
@@ -124,7 +112,7 @@ namespace Webradio2
 			this.lblOutputSampleData.Location = new System.Drawing.Point(130, 135);
 			this.lblOutputSampleData.Name = "lblOutputSampleData";
 			this.lblOutputSampleData.Size = new System.Drawing.Size(100, 13);
-			this.lblOutputSampleData.TabIndex = 9;
+			this.lblOutputSampleData.TabIndex = 8;
 			this.lblOutputSampleData.Text = "Output sample data";
 			// 
 			// cbOutputSampleData
@@ -139,34 +127,25 @@ namespace Webradio2
 			this.cbOutputSampleData.Location = new System.Drawing.Point(133, 151);
 			this.cbOutputSampleData.Name = "cbOutputSampleData";
 			this.cbOutputSampleData.Size = new System.Drawing.Size(110, 21);
-			this.cbOutputSampleData.TabIndex = 10;
-			// 
-			// lblInfo
-			// 
-			this.lblInfo.Location = new System.Drawing.Point(12, 181);
-			this.lblInfo.Name = "lblInfo";
-			this.lblInfo.Size = new System.Drawing.Size(273, 40);
-			this.lblInfo.TabIndex = 11;
-			this.lblInfo.Text = "The encoder reads a WAV stream on standard input. The output file path is appende" +
-				"d to the arguments, e.g. executable \"lame\" with arguments \"-b 192 -\".";
+			this.cbOutputSampleData.TabIndex = 9;
 			// 
 			// buttOk
 			// 
 			this.buttOk.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.buttOk.Location = new System.Drawing.Point(151, 227);
+			this.buttOk.Location = new System.Drawing.Point(151, 182);
 			this.buttOk.Name = "buttOk";
 			this.buttOk.Size = new System.Drawing.Size(64, 23);
-			this.buttOk.TabIndex = 12;
+			this.buttOk.TabIndex = 10;
 			this.buttOk.Text = "Ok";
 			this.buttOk.UseVisualStyleBackColor = true;
 			// 
 			// buttCancel
 			// 
 			this.buttCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.buttCancel.Location = new System.Drawing.Point(221, 227);
+			this.buttCancel.Location = new System.Drawing.Point(221, 182);
 			this.buttCancel.Name = "buttCancel";
 			this.buttCancel.Size = new System.Drawing.Size(64, 23);
-			this.buttCancel.TabIndex = 13;
+			this.buttCancel.TabIndex = 11;
 			this.buttCancel.Text = "Cancel";
 			this.buttCancel.UseVisualStyleBackColor = true;
 			// 
@@ -175,17 +154,15 @@ namespace Webradio2
 			this.AcceptButton = this.buttOk;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this.buttCancel;
-			this.ClientSize = new System.Drawing.Size(297, 260);
+			this.ClientSize = new System.Drawing.Size(297, 215);
 			this.Controls.Add(this.buttCancel);
 			this.Controls.Add(this.buttOk);
-			this.Controls.Add(this.lblInfo);
 			this.Controls.Add(this.cbOutputSampleData);
 			this.Controls.Add(this.lblOutputSampleData);
 			this.Controls.Add(this.txtFileExtension);
 			this.Controls.Add(this.lblFileExtension);
 			this.Controls.Add(this.txtArguments);
 			this.Controls.Add(this.lblArguments);
-			this.Controls.Add(this.buttExecutablePath);
 			this.Controls.Add(this.txtExecutablePath);
 			this.Controls.Add(this.lblExecutablePath);
 			this.Controls.Add(this.txtName);
@@ -205,14 +182,12 @@ namespace Webradio2
 		private System.Windows.Forms.TextBox txtName;
 		private System.Windows.Forms.Label lblExecutablePath;
 		private System.Windows.Forms.TextBox txtExecutablePath;
-		private System.Windows.Forms.Button buttExecutablePath;
 		private System.Windows.Forms.Label lblArguments;
 		private System.Windows.Forms.TextBox txtArguments;
 		private System.Windows.Forms.Label lblFileExtension;
 		private System.Windows.Forms.TextBox txtFileExtension;
 		private System.Windows.Forms.Label lblOutputSampleData;
 		private System.Windows.Forms.ComboBox cbOutputSampleData;
-		private System.Windows.Forms.Label lblInfo;
 		private System.Windows.Forms.Button buttOk;
 		private System.Windows.Forms.Button buttCancel;
 	}

@@ -67,15 +67,5 @@ namespace Webradio2
 			// this form without showing it to read OutputSampleDataString.
 			this.Font = radioFont.GetMemFont(7);
 		}
-
-		private void buttExecutablePath_Click(object sender, EventArgs e)
-		{
-			OpenFileDialog dlgOpen = new OpenFileDialog();
-			dlgOpen.FileName = txtExecutablePath.Text;
-			if (DialogResult.OK == dlgOpen.ShowDialog())
-			{
-				txtExecutablePath.Text = dlgOpen.FileName;
-			}
-		}
 	}
 }

@@ -33,10 +33,6 @@ namespace Webradio2
 			this.txtServer = new System.Windows.Forms.TextBox();
 			this.lblPort = new System.Windows.Forms.Label();
 			this.txtPort = new System.Windows.Forms.TextBox();
-			this.lblUser = new System.Windows.Forms.Label();
-			this.txtUser = new System.Windows.Forms.TextBox();
-			this.lblPassword = new System.Windows.Forms.Label();
-			this.txtPassword = new System.Windows.Forms.TextBox();
 			this.buttOk = new System.Windows.Forms.Button();
 			this.buttCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -83,46 +79,13 @@ namespace Webradio2
 			this.txtPort.Size = new System.Drawing.Size(60, 20);
 			this.txtPort.TabIndex = 4;
 			// 
-			// lblUser
-			// 
-			this.lblUser.AutoSize = true;
-			this.lblUser.Location = new System.Drawing.Point(12, 93);
-			this.lblUser.Name = "lblUser";
-			this.lblUser.Size = new System.Drawing.Size(29, 13);
-			this.lblUser.TabIndex = 5;
-			this.lblUser.Text = "User";
-			// 
-			// txtUser
-			// 
-			this.txtUser.Location = new System.Drawing.Point(80, 90);
-			this.txtUser.Name = "txtUser";
-			this.txtUser.Size = new System.Drawing.Size(165, 20);
-			this.txtUser.TabIndex = 6;
-			// 
-			// lblPassword
-			// 
-			this.lblPassword.AutoSize = true;
-			this.lblPassword.Location = new System.Drawing.Point(12, 119);
-			this.lblPassword.Name = "lblPassword";
-			this.lblPassword.Size = new System.Drawing.Size(53, 13);
-			this.lblPassword.TabIndex = 7;
-			this.lblPassword.Text = "Password";
-			// 
-			// txtPassword
-			// 
-			this.txtPassword.Location = new System.Drawing.Point(80, 116);
-			this.txtPassword.Name = "txtPassword";
-			this.txtPassword.PasswordChar = '*';
-			this.txtPassword.Size = new System.Drawing.Size(165, 20);
-			this.txtPassword.TabIndex = 8;
-			// 
 			// buttOk
 			// 
 			this.buttOk.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.buttOk.Location = new System.Drawing.Point(111, 146);
+			this.buttOk.Location = new System.Drawing.Point(111, 94);
 			this.buttOk.Name = "buttOk";
 			this.buttOk.Size = new System.Drawing.Size(64, 23);
-			this.buttOk.TabIndex = 9;
+			this.buttOk.TabIndex = 5;
 			this.buttOk.Text = "Ok";
 			this.buttOk.UseVisualStyleBackColor = true;
 			this.buttOk.Click += new System.EventHandler(this.buttOk_Click);
@@ -130,10 +93,10 @@ namespace Webradio2
 			// buttCancel
 			// 
 			this.buttCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.buttCancel.Location = new System.Drawing.Point(181, 146);
+			this.buttCancel.Location = new System.Drawing.Point(181, 94);
 			this.buttCancel.Name = "buttCancel";
 			this.buttCancel.Size = new System.Drawing.Size(64, 23);
-			this.buttCancel.TabIndex = 10;
+			this.buttCancel.TabIndex = 6;
 			this.buttCancel.Text = "Cancel";
 			this.buttCancel.UseVisualStyleBackColor = true;
 			// 
@@ -142,13 +105,9 @@ namespace Webradio2
 			this.AcceptButton = this.buttOk;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this.buttCancel;
-			this.ClientSize = new System.Drawing.Size(257, 179);
+			this.ClientSize = new System.Drawing.Size(257, 127);
 			this.Controls.Add(this.buttCancel);
 			this.Controls.Add(this.buttOk);
-			this.Controls.Add(this.txtPassword);
-			this.Controls.Add(this.lblPassword);
-			this.Controls.Add(this.txtUser);
-			this.Controls.Add(this.lblUser);
 			this.Controls.Add(this.txtPort);
 			this.Controls.Add(this.lblPort);
 			this.Controls.Add(this.txtServer);
@@ -170,10 +129,6 @@ namespace Webradio2
 		private System.Windows.Forms.TextBox txtServer;
 		private System.Windows.Forms.Label lblPort;
 		private System.Windows.Forms.TextBox txtPort;
-		private System.Windows.Forms.Label lblUser;
-		private System.Windows.Forms.TextBox txtUser;
-		private System.Windows.Forms.Label lblPassword;
-		private System.Windows.Forms.TextBox txtPassword;
 		private System.Windows.Forms.Button buttOk;
 		private System.Windows.Forms.Button buttCancel;
 	}

@@ -9,7 +9,7 @@ namespace Webradio2
 {
 	/// <summary>
 	/// Settings → Proxy. The setting is kept in config/proxy.xml as a "proxy" element holding
-	/// use_proxy, server, port, user and password.
+	/// use_proxy, server and port.
 	/// </summary>
 	public partial class FormProxy : Form
 	{
@@ -22,9 +22,8 @@ namespace Webradio2
 		}
 
 		/// <summary>
-		/// Returns the proxy as BASS takes it for BASS_CONFIG_NET_PROXY, "server:port" or
-		/// "user:password@server:port", or null when the proxy is off, has no server, or the
-		/// file is missing.
+		/// Returns the proxy as BASS takes it for BASS_CONFIG_NET_PROXY, "server:port", or null
+		/// when the proxy is off, has no server, or the file is missing.
 		/// </summary>
 		public static string ReadProxy()
 		{
@@ -34,16 +33,12 @@ namespace Webradio2
 			string server = GetValue(proxy, "server");
 			if (!useProxy || server.Length == 0)
 				return null;
-			string user = GetValue(proxy, "user");
-			string address = server + ":" + GetValue(proxy, "port");
-			if (user.Length > 0)
-				return user + ":" + GetValue(proxy, "password") + "@" + address;
-			return address;
+			return server + ":" + GetValue(proxy, "port");
 		}
 
 		/// <summary>
 		/// Returns the text of each element under "proxy" by element name; empty when the file is
-		/// missing.
+		/// missing. Elements no one asks for, such as user and password in older files, stay unused.
 		/// </summary>
 		private static Dictionary<string, string> ReadProxyFile()
 		{
@@ -78,14 +73,11 @@ namespace Webradio2
 			cbUseProxy.Checked = useProxy;
 			txtServer.Text = GetValue(proxy, "server");
 			txtPort.Text = GetValue(proxy, "port");
-			txtUser.Text = GetValue(proxy, "user");
-			txtPassword.Text = GetValue(proxy, "password");
 		}
 
 		private void buttOk_Click(object sender, EventArgs e)
 		{
-			// The password is stored as plain text. With a null encoding, XmlTextWriter writes
-			// UTF-8.
+			// With a null encoding, XmlTextWriter writes UTF-8.
 			XmlTextWriter writer = new XmlTextWriter(proxyConfigPath, null);
 			writer.Formatting = Formatting.Indented;
 			writer.WriteStartDocument();
@@ -93,8 +85,6 @@ namespace Webradio2
 			writer.WriteElementString("use_proxy", cbUseProxy.Checked.ToString());
 			writer.WriteElementString("server", txtServer.Text);
 			writer.WriteElementString("port", txtPort.Text);
-			writer.WriteElementString("user", txtUser.Text);
-			writer.WriteElementString("password", txtPassword.Text);
 			writer.WriteEndElement();
 			writer.WriteEndDocument();
 			writer.Close();

@@ -12,9 +12,7 @@ namespace Webradio2
 	{
 		public enum Category
 		{
-			Music,
-			Games,
-			Office
+			Music
 		}
 
 		private const int WM_COPYDATA = 0x004A;
@@ -41,18 +39,11 @@ namespace Webradio2
 		private static string lastMessage = null;
 		private static bool user32Missing = false;
 
-		/// <summary>
-		/// The Messenger text: the literal characters backslash-zero separate the fields, and the
-		/// format "{0}" says the title is the whole text.
-		/// </summary>
-		public static string BuildMessage(bool show, Category category, string text)
-		{
-			return "\\0" + category + "\\0" + (show ? "1" : "0") + "\\0{0}\\0" + text + "\\0\\0\\0\\0\\0";
-		}
-
 		public static void SendMSNMessage(bool show, Category category, string text)
 		{
-			string message = BuildMessage(show, category, text);
+			// The literal characters backslash-zero separate the fields, and the format "{0}" says
+			// the title is the whole text.
+			string message = "\\0" + category + "\\0" + (show ? "1" : "0") + "\\0{0}\\0" + text + "\\0\\0\\0\\0\\0";
 			if (user32Missing || message == lastMessage)
 				return;
 			IntPtr data = IntPtr.Zero;

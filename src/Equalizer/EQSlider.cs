@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -8,10 +7,8 @@ namespace Webradio2.Equalizer
 	/// <summary>
 	/// A vertical slider that draws itself: a track of BarWidth pixels and a thumb. Value runs from
 	/// 0 (bottom) to 100 (top). With ShowProgress the track below the thumb is filled.
-	/// Mouse click and drag, the mouse wheel and the Up/Down (PageUp/PageDown) keys change it.
+	/// Mouse click and drag change it.
 	/// </summary>
-	[DefaultEvent("ValueChanged")]
-	[DefaultProperty("Value")]
 	public class EQSlider : Control
 	{
 		public const int Minimum = 0;
@@ -31,16 +28,9 @@ namespace Webradio2.Equalizer
 		public EQSlider()
 		{
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
-				| ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
-			TabStop = true;
+				| ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
 		}
 
-		protected override Size DefaultSize
-		{
-			get { return new Size(20, 100); }
-		}
-
-		[Category("Behavior"), DefaultValue(50)]
 		public int Value
 		{
 			get
@@ -58,7 +48,6 @@ namespace Webradio2.Equalizer
 			}
 		}
 
-		[Category("Appearance"), DefaultValue(6)]
 		public int BarWidth
 		{
 			get
@@ -72,7 +61,6 @@ namespace Webradio2.Equalizer
 			}
 		}
 
-		[Category("Appearance"), DefaultValue(true)]
 		public bool ShowProgress
 		{
 			get
@@ -148,26 +136,12 @@ namespace Webradio2.Equalizer
 				g.DrawRectangle(thumbPen, thumb);
 				g.DrawLine(thumbPen, thumb.Left + 3, thumbY, thumb.Right - 3, thumbY);
 			}
-			if (Focused && ShowFocusCues)
-				ControlPaint.DrawFocusRectangle(g, new Rectangle(0, 0, Width, Height));
 			base.OnPaint(e);
 		}
 
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged(e);
-			Invalidate();
-		}
-
-		protected override void OnGotFocus(EventArgs e)
-		{
-			base.OnGotFocus(e);
-			Invalidate();
-		}
-
-		protected override void OnLostFocus(EventArgs e)
-		{
-			base.OnLostFocus(e);
 			Invalidate();
 		}
 
@@ -181,7 +155,6 @@ namespace Webradio2.Equalizer
 			if (e.Button != MouseButtons.Left)
 				return;
 			// WinForms captures the mouse on mouse down, so the drag goes on outside the control.
-			Focus();
 			dragging = true;
 			Value = ValueFromY(e.Y);
 		}
@@ -198,55 +171,6 @@ namespace Webradio2.Equalizer
 			base.OnMouseUp(e);
 			if (e.Button == MouseButtons.Left)
 				dragging = false;
-		}
-
-		protected override void OnMouseWheel(MouseEventArgs e)
-		{
-			base.OnMouseWheel(e);
-			// One notch (120) moves the thumb by 5.
-			int steps = e.Delta / 120;
-			if (steps == 0)
-				steps = Math.Sign(e.Delta);
-			Value += steps * 5;
-			HandledMouseEventArgs he = e as HandledMouseEventArgs;
-			if (he != null)
-				he.Handled = true;
-		}
-
-		protected override bool IsInputKey(Keys keyData)
-		{
-			switch (keyData & Keys.KeyCode)
-			{
-				case Keys.Up:
-				case Keys.Down:
-				case Keys.PageUp:
-				case Keys.PageDown:
-					return true;
-			}
-			return base.IsInputKey(keyData);
-		}
-
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
-			base.OnKeyDown(e);
-			switch (e.KeyCode)
-			{
-				case Keys.Up:
-					Value += 1;
-					break;
-				case Keys.Down:
-					Value -= 1;
-					break;
-				case Keys.PageUp:
-					Value += 10;
-					break;
-				case Keys.PageDown:
-					Value -= 10;
-					break;
-				default:
-					return;
-			}
-			e.Handled = true;
 		}
 
 		#endregion Input
