@@ -75,7 +75,8 @@ namespace Webradio2
 
 			InitializeComponent();
 			// Mono's menu font is 11 pt, in which the menu no longer fits the window; Windows' is 9.
-			mainMenu.Font = Font;
+			if (Type.GetType("Mono.Runtime") != null)
+				mainMenu.Font = Font;
 		    record = new Record(this);
             
             defaultFont = radioFont.GetMemFont(6);

@@ -309,8 +309,6 @@ namespace Un4seen.Bass.Misc
 		public EncoderLAME(int channel)
 			: base(channel)
 		{
-			LAME_Bitrate = 128;
-			LAME_Quality = LAMEQuality.None;
 		}
 
 		/// <summary>Constant bitrate in kbps (-b); 0 or less leaves lame's default.</summary>
@@ -355,8 +353,6 @@ namespace Un4seen.Bass.Misc
 		public EncoderOGG(int channel)
 			: base(channel)
 		{
-			OGG_Bitrate = 128;
-			OGG_Quality = 4f;
 		}
 
 		/// <summary>Nominal bitrate in kbps (-b); 0 or less leaves oggenc's default.</summary>

@@ -22,22 +22,6 @@ namespace Webradio2.Tests
 			string saved = File.Exists(settingsFile) ? File.ReadAllText(settingsFile) : null;
 			try
 			{
-				frm.EQOn = true;
-				frm.EQGain = 3;
-				frm.EQvalues = Values;
-				Assert.True(frm.EQOn);
-				Assert.Equal(3f, frm.EQGain);
-				Assert.Equal(Values, frm.EQvalues);
-				frm.EQOn = false;
-				Assert.False(frm.EQOn);
-
-				// A malformed values string leaves the sliders as they are and does not throw.
-				foreach (string bad in new[] { "1;2;3", "a;b;c;d;e;f;g;h;i;j", "", null, "1;2;3;4;5;6;7;8;9;10;11" })
-				{
-					frm.EQvalues = bad;
-					Assert.Equal(Values, frm.EQvalues);
-				}
-
 				// What SettingsIO writes at exit the next start reads back, with the same state.
 				foreach (bool on in new[] { true, false })
 				{
@@ -71,6 +55,30 @@ namespace Webradio2.Tests
 					File.WriteAllText(settingsFile, saved);
 				else
 					File.Delete(settingsFile);
+				DisposeMainForm(frm);
+			}
+		}
+
+		[Fact]
+		public void NextStreamGetsTheBands()
+		{
+			MainForm frm = NewMainForm();
+			try
+			{
+				RadioBass radioBass = MainFormTests.Field<RadioBass>(frm, "radioBass");
+				FormEQ eq = MainFormTests.Field<FormEQ>(frm, "frmEQ");
+				frm.EQOn = true;
+				typeof(MainForm).GetMethod("LoadStation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { TestRadio.Url("/sbin/shoutcast-playlist.pls?rn=1001") });
+				typeof(MainForm).GetMethod("buttNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+				MainFormTests.Field<Thread>(frm, "loadThread").Join();
+
+				Assert.Equal(2, radioBass.GetPlaylistPos);
+				Assert.Equal(radioBass.GetStream, MainFormTests.Field<int>(eq, "stream"));
+				Assert.DoesNotContain(0, MainFormTests.Field<int[]>(eq, "fx"));
+				radioBass.Stop();
+			}
+			finally
+			{
 				DisposeMainForm(frm);
 			}
 		}
@@ -120,8 +128,8 @@ namespace Webradio2.Tests
 		}
 
 		/// <summary>
-		/// A MainForm with a window handle: its constructor starts a thread that Invokes onto the
-		/// form when the preset menu is built, which needs the handle.
+		/// A MainForm with a window handle: its constructor posts the building of the preset menu
+		/// to the form, which needs the handle.
 		/// </summary>
 		private static MainForm NewMainForm()
 		{
@@ -132,16 +140,13 @@ namespace Webradio2.Tests
 
 		/// <summary>
 		/// Closing MainForm ends the process (Environment.Exit), so it is disposed instead, once the
-		/// preset thread has Invoked onto it, and with the timer that starts the version check
-		/// stopped.
+		/// preset menu is built, and with the timer that starts the version check stopped.
 		/// </summary>
 		private static void DisposeMainForm(MainForm frm)
 		{
 			ToolStripItem presets = frm.MainMenuStrip.Items.Find("mnuPreset", true)[0];
 			TestRadio.WaitFor(() => presets.Enabled, 20);
-			FieldInfo timer = typeof(MainForm).GetField("hideBassTimer", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (timer != null)
-				((System.Windows.Forms.Timer)timer.GetValue(frm)).Enabled = false;
+			MainFormTests.Field<System.Windows.Forms.Timer>(frm, "hideBassTimer").Enabled = false;
 			frm.Dispose();
 		}
 

@@ -37,8 +37,7 @@ namespace Webradio2.Tests
 				// Stations is a Form, so this needs a display (Xvfb under Mono).
 				new Stations().SetStation(3, new Station() { Name = "Three", Url = "http://three.example/" });
 
-				Type stationsIO = typeof(Station).Assembly.GetType("Webradio2.RadioStationsIO");
-				Station[] stations = (Station[])stationsIO.GetMethod("ReadStations").Invoke(null, null);
+				Station[] stations = RadioStationsIO.ReadStations();
 				Assert.Equal(6, stations.Length);
 				for (int i = 0; i < 6; i++)
 				{

@@ -28,10 +28,12 @@ namespace Webradio2.Tests
 
 		/// <summary>
 		/// MainForm is only hidden afterwards: closing it ends the process, as the program wants.
+		/// The timer that starts the version check is stopped, so no request leaves this machine.
 		/// </summary>
 		private static MainForm StartMainForm()
 		{
 			MainForm mainForm = new MainForm();
+			Field<Timer>(mainForm, "hideBassTimer").Enabled = false;
 			mainForm.Show();
 			TestRadio.WaitFor(() => Field<ToolStripMenuItem>(mainForm, "mnuPreset").Enabled, 10);
 			mainForm.Hide();
@@ -55,6 +57,7 @@ namespace Webradio2.Tests
 		[Fact]
 		public void ScreenSettingsSurviveARestart()
 		{
+			string settingsFile = TestRadio.ConfigFile("settings.xml");
 			MainForm mainForm = StartMainForm();
 			mainForm.ScreenColor = Color.FromArgb(255, 0, 0, 128);
 			mainForm.SpectrumColor1 = Color.Yellow;
@@ -63,7 +66,7 @@ namespace Webradio2.Tests
 			MainForm restarted = StartMainForm();
 			Assert.Equal(Color.FromArgb(255, 0, 0, 128).ToArgb(), restarted.ScreenColor.ToArgb());
 			Assert.Equal(Color.Yellow.ToArgb(), restarted.SpectrumColor1.ToArgb());
-			File.Delete(TestRadio.ConfigFile("settings.xml"));
+			File.Delete(settingsFile);
 		}
 	}
 }

@@ -15,21 +15,14 @@ namespace Webradio2.Tests
 		public void NewListHoldsTheCheckedGenresStationsWithinTheBitrates()
 		{
 			string presets = TestRadio.ConfigFile("presets.xml.gz");
-			File.Delete(presets);
-			File.Delete(TestRadio.ConfigFile("genres.xml"));
-			IWebProxy system = WebRequest.DefaultWebProxy;
-			WebRequest.DefaultWebProxy = new WebProxy(TestRadio.Url("/"));
 			try
 			{
-				CreatePresetList dialog = new CreatePresetList();
-				dialog.Show();
-				ListView genres = MainFormTests.Field<ListView>(dialog, "lvGenres");
-				Assert.True(TestRadio.WaitFor(() => MainFormTests.Field<Button>(dialog, "buttOk").Enabled && genres.Items.Count == 4, 10));
-				foreach (ListViewItem item in genres.Items)
+				CreatePresetList dialog = ShowOnAFreshConfig();
+				foreach (ListViewItem item in MainFormTests.Field<ListView>(dialog, "lvGenres").Items)
 					item.Checked = item.Text == "Jazz" || item.Text == "80s";
 				MainFormTests.Field<ComboBox>(dialog, "cbMinBitrate").SelectedItem = "64";
 				MainFormTests.Field<ComboBox>(dialog, "cbMaxBitrate").SelectedItem = "128";
-				typeof(CreatePresetList).GetMethod("buttOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+				ClickOk(dialog);
 				Assert.True(TestRadio.WaitFor(() => dialog.DialogResult == DialogResult.OK, 20));
 
 				XmlDocument doc = new XmlDocument();
@@ -42,10 +35,63 @@ namespace Webradio2.Tests
 			}
 			finally
 			{
-				WebRequest.DefaultWebProxy = system;
+				WebRequest.DefaultWebProxy = null;
 				File.Delete(presets);
 				File.Delete(TestRadio.ConfigFile("genres.xml"));
 			}
+		}
+
+		[Fact]
+		public void NoStationsOnAFreshConfigRestoreTheBuiltInCatalogue()
+		{
+			string presets = TestRadio.ConfigFile("presets.xml.gz");
+			try
+			{
+				CreatePresetList dialog = ShowOnAFreshConfig();
+				ClickOk(dialog);
+				// "No new list was created!" is shown on the dialog's worker thread, and closed there.
+				Form message = null;
+				Assert.True(TestRadio.WaitFor(() => (message = OpenForm("Error")) != null, 10));
+				message.Invoke(new MethodInvoker(message.Close));
+				Assert.True(TestRadio.WaitFor(() => dialog.DialogResult == DialogResult.OK, 10));
+
+				Assert.Equal(MainFormTests.Genres(typeof(MainForm).Assembly.GetManifestResourceStream("Webradio2.presets.xml.gz")), MainFormTests.Genres(File.OpenRead(presets)));
+			}
+			finally
+			{
+				WebRequest.DefaultWebProxy = null;
+				File.Delete(presets);
+			}
+		}
+
+		/// <summary>
+		/// The dialog with no presets, genres or backup in config/, its genres read from the test
+		/// radio through the proxy.
+		/// </summary>
+		private static CreatePresetList ShowOnAFreshConfig()
+		{
+			File.Delete(TestRadio.ConfigFile("presets.xml.gz"));
+			File.Delete(TestRadio.ConfigFile("presets.xml.gz.bak"));
+			File.Delete(TestRadio.ConfigFile("genres.xml"));
+			WebRequest.DefaultWebProxy = new WebProxy(TestRadio.Url("/"));
+			CreatePresetList dialog = new CreatePresetList();
+			dialog.Show();
+			ListView genres = MainFormTests.Field<ListView>(dialog, "lvGenres");
+			Assert.True(TestRadio.WaitFor(() => MainFormTests.Field<Button>(dialog, "buttOk").Enabled && genres.Items.Count == 4, 10));
+			return dialog;
+		}
+
+		private static void ClickOk(CreatePresetList dialog)
+		{
+			typeof(CreatePresetList).GetMethod("buttOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+		}
+
+		private static Form OpenForm(string text)
+		{
+			foreach (Form form in Application.OpenForms)
+				if (form.Text == text)
+					return form;
+			return null;
 		}
 	}
 }

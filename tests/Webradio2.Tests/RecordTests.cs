@@ -57,8 +57,10 @@ namespace Webradio2.Tests
 			record.Start(radioBass, false);
 			Assert.True(record.Recording);
 			Thread.Sleep(2000);
-			record.Stop(radioBass.GetStream);
+			// Freeing the stream (another station, Stop playing) ends the recording with it.
 			radioBass.Stop();
+			Assert.False(record.Recording);
+			record.Stop(radioBass.GetStream);
 			File.Delete(TestRadio.ConfigFile("record.xml"));
 			string file = Assert.Single(Directory.GetFiles(folder));
 			Assert.True(Decodes(file), file);

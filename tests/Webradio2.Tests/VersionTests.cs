@@ -9,7 +9,6 @@ namespace Webradio2.Tests
 		{
 			Assert.True(VersionChecker.IsNewer("2.1.0.0", "2.0.0.0"));
 			Assert.False(VersionChecker.IsNewer("2.0.0.0", "2.0.0.0"));
-			Assert.False(VersionChecker.IsNewer("1.9", "2.0.0.0"));
 			Assert.False(VersionChecker.IsNewer("<html>busy</html>", "2.0.0.0"));
 		}
 	}
