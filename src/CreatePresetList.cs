@@ -450,7 +450,14 @@ namespace Webradio2 {
                 }
             }
             catch(Exception ex) {
-                // Removes the partly written plain XML so only the gz file is left.
+                // Closes the writer, then removes the partly written plain XML so only the gz file
+                // is left.
+                try {
+                    if(writer != null)
+                        writer.Close();
+                }
+                catch {
+                }
                 try {
                     if(File.Exists(presetFile))
                         File.Delete(presetFile);
@@ -489,24 +496,24 @@ namespace Webradio2 {
             byte[] data = new byte[inFile.Length];
             inFile.Read(data, 0, data.Length);
             inFile.Close();
-            FileStream outFile = new FileStream(presetFileGz, FileMode.Create);
-            GZipStream comp = new GZipStream(outFile, CompressionMode.Compress);
-            comp.Write(data, 0, data.Length);
-            // Closing the GZipStream flushes the gzip trailer; if the underlying stream were
-            // closed first the archive would be cut short.
-            comp.Close();
-            outFile.Close();
+            // Disposing the GZipStream first flushes the gzip trailer; if the underlying stream
+            // were closed first the archive would be cut short. Both close when a write fails.
+            using(FileStream outFile = new FileStream(presetFileGz, FileMode.Create))
+            using(GZipStream comp = new GZipStream(outFile, CompressionMode.Compress)) {
+                comp.Write(data, 0, data.Length);
+            }
             File.Delete(presetFile);
             File.Delete(presetFileGz + ".bak");
         }
 
         //writes all the checked genre items to a settings file
         private void WritePresetSettings(object o) {
+            XmlTextWriter writer = null;
             try {
                 ListView.CheckedListViewItemCollection col = (ListView.CheckedListViewItemCollection)o;
                 // With no genres checked the existing settings file stays as it is.
                 if(col.Count > 0) {
-                    XmlTextWriter writer = new XmlTextWriter(settingFile, Encoding.Default);
+                    writer = new XmlTextWriter(settingFile, Encoding.Default);
                     writer.Formatting = Formatting.Indented;
                     writer.WriteStartDocument();
                     writer.WriteStartElement("preset_genres");
@@ -521,8 +528,14 @@ namespace Webradio2 {
                 }
             }
             catch {
-                // A failed write removes the settings file so no half-written XML is loaded at the
-                // next start.
+                // A failed write closes the writer and removes the settings file so no half-written
+                // XML is loaded at the next start.
+                try {
+                    if(writer != null)
+                        writer.Close();
+                }
+                catch {
+                }
                 try {
                     if(File.Exists(settingFile))
                         File.Delete(settingFile);
@@ -537,13 +550,13 @@ namespace Webradio2 {
             try {
                 // WebClient accepts a local path as a file URI, so the settings are read the same
                 // way as a download.
-                WebClient web = new WebClient();
-                Stream stream = web.OpenRead(settingFile);
                 XmlDocument xmlDoc = new XmlDocument();
-                // No resolver, so the document cannot pull in external entities or DTDs.
-                xmlDoc.XmlResolver = null;
-                xmlDoc.Load(stream);
-                stream.Close();
+                using(WebClient web = new WebClient())
+                using(Stream stream = web.OpenRead(settingFile)) {
+                    // No resolver, so the document cannot pull in external entities or DTDs.
+                    xmlDoc.XmlResolver = null;
+                    xmlDoc.Load(stream);
+                }
                 XmlNodeList nodes = xmlDoc.GetElementsByTagName("genre");
                 string[] returnStr = new string[nodes.Count];
                 for(int i = 0; i < nodes.Count; i++) {

@@ -1,4 +1,5 @@
 namespace Webradio2 {
+	using System;
 	using System.IO;
 	using System.Xml;
 	using System.Net;
@@ -50,13 +51,13 @@ namespace Webradio2 {
 				return presetGenres;
 			else {
 				try {
-					WebClient wc = new WebClient();
-				    Stream stream = wc.OpenRead(genreList);
-				    XmlDocument document = new XmlDocument();
-				    document.XmlResolver = null;
-				    document.Load(stream);
-				    stream.Close();
-				    return ParseGenres(document);
+					using(WebClient wc = new WebClient())
+					using(Stream stream = wc.OpenRead(genreList)) {
+						XmlDocument document = new XmlDocument();
+						document.XmlResolver = null;
+						document.Load(stream);
+						return ParseGenres(document);
+					}
 				} catch {
 					MessageBox.Show("Could not retrive genre-list", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return null;
@@ -83,14 +84,14 @@ namespace Webradio2 {
 		/// </summary>
 		public static SCStation[] GetStations(string genre) {
 			try {
-				WebClient wc = new WebClient();
-			    // The genre is appended to the query string exactly as given, without escaping.
-			    Stream stream = wc.OpenRead(stationList+genre);
-			    XmlDocument document = new XmlDocument();
-			    document.XmlResolver = null;
-			    document.Load(stream);
-			    stream.Close();
-			    return ParseStations(document);
+				using(WebClient wc = new WebClient())
+				// The genre is escaped for the query string, so '&', '#' or '+' in it stay part of it.
+				using(Stream stream = wc.OpenRead(stationList+Uri.EscapeDataString(genre))) {
+					XmlDocument document = new XmlDocument();
+					document.XmlResolver = null;
+					document.Load(stream);
+					return ParseStations(document);
+				}
 			} catch {
 				return null;
 			}

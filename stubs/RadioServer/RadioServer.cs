@@ -328,8 +328,8 @@ namespace Webradio2.Stubs
 			}
 		}
 
-		// null when the query has no genre; the genre is the rest of the query, since the app
-		// appends it unescaped (it may hold a raw space, %20 or even '&').
+		// null when the query has no genre; the genre is the rest of the query, unescaped (so a
+		// raw space or '&' in it stays part of it).
 		private static string GenreOf(string query)
 		{
 			int i = query.StartsWith("genre=", StringComparison.OrdinalIgnoreCase) ? 0
