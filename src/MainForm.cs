@@ -270,48 +270,55 @@ namespace Webradio2
 			    fileStream = new FileStream(presetFile, FileMode.Open);
 			else
 				fileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Webradio2.presets.xml.gz");
-			// Decompress file stream
-			GZipStream gzcompFileStream = new GZipStream(fileStream, CompressionMode.Decompress, false);
-			// Read to XmlDocument
-			XmlDocument fXmlDoc = new XmlDocument();
-			// With no resolver, the loader does not fetch external DTDs or entities.
-			fXmlDoc.XmlResolver = null;
-			fXmlDoc.Load(gzcompFileStream);
-			XmlNodeList genreNodes = fXmlDoc.GetElementsByTagName("genre");
-			foreach (XmlNode genre in genreNodes)
+			// The file is closed also when the gzip or XML is malformed.
+			try
 			{
-				string genreName = genre.Attributes.GetNamedItem("name").Value;
-				ToolStripMenuItem genreItem = new ToolStripMenuItem(string.Empty)
-				                              	{
-				                              		DropDown = {MaximumSize = new Size(300, 400)},
-				                              		Text = genreName
-				                              	};
-                foreach (XmlNode station in genre)
+				// Decompress file stream
+				GZipStream gzcompFileStream = new GZipStream(fileStream, CompressionMode.Decompress, false);
+				// Read to XmlDocument
+				XmlDocument fXmlDoc = new XmlDocument();
+				// With no resolver, the loader does not fetch external DTDs or entities.
+				fXmlDoc.XmlResolver = null;
+				fXmlDoc.Load(gzcompFileStream);
+				XmlNodeList genreNodes = fXmlDoc.GetElementsByTagName("genre");
+				foreach (XmlNode genre in genreNodes)
 				{
-					ToolStripMenuItem stationItem = new ToolStripMenuItem(string.Empty);
-					string stationName = station.Attributes.GetNamedItem("name").Value;
-					// Menu text is cut to 50 characters, but Tag keeps the full name at index 0
-					// and the URL at index 1. Favorite_MouseEnter, favoriteItem_Click and
-					// SaveFavorites all read that layout.
-					if (stationName.Length > 50)
-					    stationItem.Text = stationName.Substring(0, 50);
-					else
-					    stationItem.Text = stationName;
-				    string urlString = "http://shoutcast.com/sbin/shoutcast-playlist.pls?rn="+station.Attributes.GetNamedItem("id").Value;
-					stationItem.Tag = new[] {stationName, urlString};
-					stationItem.MouseDown += new MouseEventHandler(presetItem_MouseDown);
-					stationItem.MouseEnter += new EventHandler(Favorite_MouseEnter);
-					stationItem.Click += new EventHandler(PresetItem_Click);
-                    // The item is added only when its text is non-empty.
-                    if (!stationItem.Text.Equals(String.Empty) && stationItem.Tag != null)
+					string genreName = genre.Attributes.GetNamedItem("name").Value;
+					ToolStripMenuItem genreItem = new ToolStripMenuItem(string.Empty)
+					                              	{
+					                              		DropDown = {MaximumSize = new Size(300, 400)},
+					                              		Text = genreName
+					                              	};
+	                foreach (XmlNode station in genre)
 					{
-					    genreItem.DropDown.ContextMenu = preMenu;
-						genreItem.DropDownItems.Add(stationItem);
+						ToolStripMenuItem stationItem = new ToolStripMenuItem(string.Empty);
+						string stationName = station.Attributes.GetNamedItem("name").Value;
+						// Menu text is cut to 50 characters, but Tag keeps the full name at index 0
+						// and the URL at index 1. Favorite_MouseEnter, favoriteItem_Click and
+						// SaveFavorites all read that layout.
+						if (stationName.Length > 50)
+						    stationItem.Text = stationName.Substring(0, 50);
+						else
+						    stationItem.Text = stationName;
+					    string urlString = "http://shoutcast.com/sbin/shoutcast-playlist.pls?rn="+station.Attributes.GetNamedItem("id").Value;
+						stationItem.Tag = new[] {stationName, urlString};
+						stationItem.MouseDown += new MouseEventHandler(presetItem_MouseDown);
+						stationItem.MouseEnter += new EventHandler(Favorite_MouseEnter);
+						stationItem.Click += new EventHandler(PresetItem_Click);
+	                    // The item is added only when its text is non-empty.
+	                    if (!stationItem.Text.Equals(String.Empty) && stationItem.Tag != null)
+						{
+						    genreItem.DropDown.ContextMenu = preMenu;
+							genreItem.DropDownItems.Add(stationItem);
+						}
 					}
+					mnuPreset.DropDown.Items.Add(genreItem);
 				}
-				mnuPreset.DropDown.Items.Add(genreItem);
 			}
-			fileStream.Close();
+			finally
+			{
+				fileStream.Close();
+			}
 			// Invoke runs EnablePresets on the UI thread, and the Presets menu stays disabled
 			// until the list has been built.
 			this.Invoke(new EnablePresetsDelegate(EnablePresets));

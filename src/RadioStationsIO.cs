@@ -10,7 +10,8 @@ namespace Webradio2 {
 		
 		/// <summary>
 		/// Returns six slots in document order, with unfilled slots null, or an empty array when
-		/// the file is missing. Position is read but does not choose the slot.
+		/// the file is missing. Position is read but does not choose the slot; station elements
+		/// past the sixth are ignored.
 		/// </summary>
 		public static Station[] ReadStations() {
 			if(File.Exists(stationConfigPath)) {
@@ -23,6 +24,8 @@ namespace Webradio2 {
 				Station station;
 				int pos;
 				foreach(XmlNode stationNode in stationNodes) {
+					if(i == stations.Length)
+						break;
 					station = new Station();
 					foreach(XmlNode stationProp in stationNode.ChildNodes) {
 						switch(stationProp.Name.ToLower()) {

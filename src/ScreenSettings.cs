@@ -272,12 +272,20 @@ namespace Webradio2
         {
             // The preview is sized to the picture box, 230x21, so larger fonts are clipped.
             System.Drawing.Bitmap image = new System.Drawing.Bitmap(this.pbFont.Width, this.pbFont.Height);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image);
-            // Painted with bgColor so the preview shows the chosen text colour on the chosen
-            // background.
-            g.FillRectangle(new System.Drawing.SolidBrush(this.bgColor), 0, 0, image.Width, image.Height);
-            g.DrawString("This is how the text will look", this.font, new System.Drawing.SolidBrush(this.fontColor), 0,0);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image))
+            using (System.Drawing.SolidBrush bgBrush = new System.Drawing.SolidBrush(this.bgColor))
+            using (System.Drawing.SolidBrush fontBrush = new System.Drawing.SolidBrush(this.fontColor))
+            {
+                // Painted with bgColor so the preview shows the chosen text colour on the chosen
+                // background.
+                g.FillRectangle(bgBrush, 0, 0, image.Width, image.Height);
+                g.DrawString("This is how the text will look", this.font, fontBrush, 0,0);
+            }
+            // The previous preview is disposed once the new one is shown.
+            System.Drawing.Image oldImage = this.pbFont.Image;
             this.pbFont.Image = image;
+            if (oldImage != null)
+                oldImage.Dispose();
         }
         #endregion
 

@@ -74,9 +74,9 @@ namespace Webradio2
                         }
                         else if (data.ToLower().StartsWith("bitrate"))
                         {
-                            // Other bitrate tags are divided by 1024, e.g. "bitrate:131072" gives
+                            // Other bitrate tags are in bits per second, e.g. "bitrate:128000" gives
                             // 128; a value without a colon throws and yields 0.
-                            return int.Parse( data.Split(':')[1].Trim() )/1024;
+                            return int.Parse( data.Split(':')[1].Trim() )/1000;
                         }
                     }
                 }

@@ -3,23 +3,24 @@ namespace Webradio2.Fonts {
 	using System.IO;
 	using System.Drawing;
 	using System.Drawing.Text;
+	using System.Runtime.InteropServices;
 	
 	class RadioFont {
 		readonly PrivateFontCollection pfc = new PrivateFontCollection();
 		
 		/// <summary>
-		/// Reads the embedded font into a byte array and adds it to the collection from pinned
-		/// memory.
+		/// Reads the embedded font into a byte array and adds it to the collection from unmanaged
+		/// memory, which stays in place for the life of the collection.
 		/// </summary>
-		unsafe void LoadFont() {
+		void LoadFont() {
 			Stream inp = this.GetType().Assembly.GetManifestResourceStream("Webradio2.Fonts.Anonymous.ttf");
 			byte[] inpbuf = new byte[inp.Length];
 			inp.Read(inpbuf, 0, (int)inp.Length);
 			inp.Close();
-			fixed (byte* pFontData = inpbuf) {
-				//loads the font from buffer stream
-				pfc.AddMemoryFont((IntPtr)pFontData, inpbuf.Length);
-			}
+			IntPtr pFontData = Marshal.AllocCoTaskMem(inpbuf.Length);
+			Marshal.Copy(inpbuf, 0, pFontData, inpbuf.Length);
+			//loads the font from buffer stream
+			pfc.AddMemoryFont(pFontData, inpbuf.Length);
 		}
 
 		public Font GetMemFont(int size, FontStyle style) {

@@ -26,7 +26,7 @@ namespace Webradio2.Playlists
                 {
                     // local file
                     FileInfo fileInfo = new FileInfo(filename);
-                    fetchedAsx = fileInfo.Open(FileMode.Open);
+                    fetchedAsx = fileInfo.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 }
                 catch
                 {
@@ -55,17 +55,15 @@ namespace Webradio2.Playlists
                         {
                             string href;
                             // If neither href spelling exists the exception is swallowed and this
-                            // entry stays null.
+                            // entry is left empty.
                             try { href = xRef.Attributes.GetNamedItem("href").Value; }
                             catch { href = xRef.Attributes.GetNamedItem("HREF").Value; }
                             results[i] = href;
                         }
-                        catch { }
+                        catch { results[i] = string.Empty; }
                     }
                     for (int i = 0; i < results.Length; i++)
                     {
-                        // Calling Trim on a null entry throws, and the outer catch drops every
-                        // later entry unprocessed.
                         results[i] = results[i].Trim();
 
                         // remove the port number, because Bass can crap on that

@@ -24,7 +24,7 @@ namespace Webradio2.Playlists
                 {
                     // local file
                     FileInfo fileInfo = new FileInfo(filename);
-                    fetchedPls = fileInfo.Open(FileMode.Open);
+                    fetchedPls = fileInfo.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 }
                 catch
                 {
