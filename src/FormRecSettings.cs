@@ -54,10 +54,10 @@ namespace Webradio2
 		{
 			get
 			{
-				// Returns the entry at selectedCustomEncoder, which comes from the settings file.
-				// If that index is not in the list (-1 when none is chosen), it returns null.
-				if(selectedCustomEncoder >= 0 && customEncoders.Count > selectedCustomEncoder)
-					return (CustomEncoder)customEncoders[selectedCustomEncoder];
+				// Returns the entry selected in the list, which starts at the index of the settings
+				// file. With none selected (-1), it returns null.
+				if(cbCustomEncoder.SelectedIndex >= 0 && customEncoders.Count > cbCustomEncoder.SelectedIndex)
+					return (CustomEncoder)customEncoders[cbCustomEncoder.SelectedIndex];
 				else
 					return null;
 			}
@@ -314,8 +314,8 @@ namespace Webradio2
 			else if(cbEncoder.Text.Equals("Custom"))
 			{
 				gbCustom.BringToFront();
-				if(cbCustomEncoder.Items.Count > 0)
-					outfile_ext = ((CustomEncoder)customEncoders[selectedCustomEncoder]).FileExtension;
+				if(cbCustomEncoder.SelectedIndex > -1)
+					outfile_ext = ((CustomEncoder)customEncoders[cbCustomEncoder.SelectedIndex]).FileExtension;
 				else
 					outfile_ext = string.Empty;
 			}

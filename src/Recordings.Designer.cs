@@ -220,6 +220,7 @@ namespace Webradio2 {
 		
 		private readonly string recDir = Application.StartupPath + "\\recordings\\";
 		private int bassStream = 0;
+		private string bassFile = string.Empty;
 		private bool paused = false;
 		
 		private bool isMuted = false;
@@ -256,7 +257,7 @@ namespace Webradio2 {
 				for(int i=0;i<dirs.Length;i++) {
 					file = dirs[i];
 					extension = new FileInfo(file).Extension;
-					if(extension.Equals(".mp3") || extension.Equals(".ogg"))
+					if(extension.ToLower().Equals(".mp3") || extension.ToLower().Equals(".ogg"))
 						files.Add(file);
 				}
 				dirs = Directory.GetDirectories(path);
@@ -268,7 +269,8 @@ namespace Webradio2 {
 		
 		void buttPlay_Click(object sender, EventArgs e) {
 			if(lvFiles.SelectedItems.Count > 0) {
-				if(!paused) StopBass();
+				// Play resumes a paused file only while it is still the one selected.
+				if(!paused || !files[lvFiles.SelectedItems[0].Index].Equals(bassFile)) StopBass();
 				string soundFile = files[lvFiles.SelectedItems[0].Index].ToString();
 				PlayBass(soundFile);
 			}
@@ -289,7 +291,10 @@ namespace Webradio2 {
 		}
 		
 		void PlayBass(string filename) {
-			if(bassStream == 0) bassStream = Bass.BASS_StreamCreateFile(filename, 0,0, BASSStream.BASS_SAMPLE_SOFTWARE | BASSStream.BASS_SAMPLE_FLOAT);
+			if(bassStream == 0) {
+				bassStream = Bass.BASS_StreamCreateFile(filename, 0,0, BASSStream.BASS_SAMPLE_SOFTWARE | BASSStream.BASS_SAMPLE_FLOAT);
+				bassFile = filename;
+			}
 			if(bassStream != 0) {
 				Bass.BASS_ChannelSetAttributes(bassStream, -1, isMuted ? 0 : currVolume, -101);
 				Bass.BASS_ChannelPlay(bassStream, false);
@@ -298,12 +303,12 @@ namespace Webradio2 {
 		}
 		
 		void DeleteFile() {
-			StopBass();
 			string file = files[lvFiles.SelectedItems[0].Index].ToString();
 			string txt = "Are you sure you want to delete file \r\n'"+new FileInfo(file).Name+"'?";
 			string cap = "Confirm File Deletion";
 			try {
 				if(DialogResult.Yes == MessageBox.Show(txt, cap, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2)) {
+					StopBass();
 					File.Delete(file);
 					LoadFiles();
 				}
@@ -331,6 +336,9 @@ namespace Webradio2 {
 						if(File.Exists(oldFile) && File.Exists(newFile))
 							File.Delete(oldFile);
 						LoadFiles();
+						// The rebuilt list already shows the new name; the edit is cancelled so the
+						// label is not written onto the item that now stands at its index.
+						e.CancelEdit = true;
 					}
 					else {
 						e.CancelEdit = true;
@@ -343,6 +351,7 @@ namespace Webradio2 {
 							File.Delete(newFile);
 					} catch { }
 					LoadFiles();
+					e.CancelEdit = true;
 				}
 			}
 		}
