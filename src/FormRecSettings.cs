@@ -580,39 +580,39 @@ namespace Webradio2
 				{
 					foreach(XmlNode customNode in mySearch)
 					{
-						CustomEncoder dlgCustom = new CustomEncoder();
+						CustomEncoder customEncoder = new CustomEncoder();
 						foreach(XmlNode node in customNode.ChildNodes)
 						{
 							switch(node.Name.ToLower())
 							{
 								case "name":
-									dlgCustom.Name = node.InnerText;
+									customEncoder.Name = node.InnerText;
 									break;
 								case "executable_path":
-									dlgCustom.ExecutablePath = node.InnerText;
+									customEncoder.ExecutablePath = node.InnerText;
 									break;
 								case "arguments":
-									dlgCustom.Arguments = node.InnerText;
+									customEncoder.Arguments = node.InnerText;
 									break;
 								case "file_extension":
-									dlgCustom.FileExtension = node.InnerText;
+									customEncoder.FileExtension = node.InnerText;
 									break;
 
 								case "custom_encoder_outputsampledata":
 									try
 									{
-										dlgCustom.OutputSampleData = Convert.ToInt32(node.InnerText);
+										customEncoder.OutputSampleData = Convert.ToInt32(node.InnerText);
 									}
 									catch
 									{
 										// Falls back to 2 when the stored value is missing or not
 										// an integer.
-										dlgCustom.OutputSampleData = 2;
+										customEncoder.OutputSampleData = 2;
 									}
 									break;
 							}
 						}
-						customEncoders.Add(dlgCustom);
+						customEncoders.Add(customEncoder);
 					}
 				}
 			}

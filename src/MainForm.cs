@@ -61,17 +61,17 @@ namespace Webradio2
         
 		public MainForm()
 		{
-		    System.Windows.Forms.MenuItem[] m = new MenuItem[1];
+		    System.Windows.Forms.MenuItem[] preMenuItems = new MenuItem[1];
 
             // Create a ContextMenu object.
-            m[0] = new MenuItem("Add to favorites", new EventHandler(favoriteItem_Click));
-            preMenu = new ContextMenu(m);
+            preMenuItems[0] = new MenuItem("Add to favorites", new EventHandler(favoriteItem_Click));
+            preMenu = new ContextMenu(preMenuItems);
 
             // Create a ContextMenu object.
-            System.Windows.Forms.MenuItem[] ss = new MenuItem[2];
-            ss[0] = new MenuItem("Remove", new EventHandler(favoriteDeleteItem_Click));
-            ss[1] = new MenuItem("Edit", new EventHandler(favoriteEditItem_Click));
-            favMenu = new ContextMenu(ss);
+            System.Windows.Forms.MenuItem[] favMenuItems = new MenuItem[2];
+            favMenuItems[0] = new MenuItem("Remove", new EventHandler(favoriteDeleteItem_Click));
+            favMenuItems[1] = new MenuItem("Edit", new EventHandler(favoriteEditItem_Click));
+            favMenu = new ContextMenu(favMenuItems);
 
 			InitializeComponent();
 			// Mono's menu font is 11 pt, in which the menu no longer fits the window; Windows' is 9.

@@ -37,12 +37,12 @@ namespace Webradio2.Playlists
                 {
                     using (StreamReader sr = new StreamReader(fetchedPls))
                     {
-                        string url = sr.ReadToEnd();
-                        if (url.StartsWith("[playlist]"))
+                        string content = sr.ReadToEnd();
+                        if (content.StartsWith("[playlist]"))
                         {
                             // a PLS is too hard to process, so let the regular expressions do the work
                             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"[htpHTP]{4}://(.*)");
-                            System.Text.RegularExpressions.MatchCollection matches = regex.Matches(url);
+                            System.Text.RegularExpressions.MatchCollection matches = regex.Matches(content);
                             // Every address in the file is returned, including duplicates and
                             // addresses from Title or other keys.
                             results = new string[matches.Count];
