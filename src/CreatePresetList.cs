@@ -427,8 +427,7 @@ namespace Webradio2 {
                                     writer.WriteEndElement();
                                 }
                             }
-                            catch(Exception ex) {
-                                ex = null;
+                            catch(Exception) {
                             }
                         }
                         writer.WriteEndElement();
@@ -474,9 +473,9 @@ namespace Webradio2 {
                     else {
                         // With no backup, the embedded resource, already gzip, is written
                         // straight to presetFileGz.
-                        Stream embeddedPresetz = Assembly.GetExecutingAssembly().GetManifestResourceStream("Webradio2.presets.xml.gz");
-                        byte[] presets = new byte[embeddedPresetz.Length];
-                        embeddedPresetz.Read(presets, 0, presets.Length);
+                        Stream embeddedPresets = Assembly.GetExecutingAssembly().GetManifestResourceStream("Webradio2.presets.xml.gz");
+                        byte[] presets = new byte[embeddedPresets.Length];
+                        embeddedPresets.Read(presets, 0, presets.Length);
                         File.WriteAllBytes(presetFileGz, presets);
                     }
                 }
@@ -574,8 +573,8 @@ namespace Webradio2 {
         private static bool TestGenre(string[] genres, string genre) {
             if(genres == null)
                 return false;
-            foreach(string artist in genres) {
-                if(artist.Equals(genre))
+            foreach(string settingsGenre in genres) {
+                if(settingsGenre.Equals(genre))
                     return true;
             }
             return false;
