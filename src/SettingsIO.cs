@@ -29,8 +29,8 @@ namespace Webradio2
                 try
                 {
                     xmlDoc.Load(settingsFile);
-                    XmlNodeList nodeL = xmlDoc.GetElementsByTagName("settings");
-                    foreach (XmlNode node in nodeL)
+                    XmlNodeList settingsNodes = xmlDoc.GetElementsByTagName("settings");
+                    foreach (XmlNode node in settingsNodes)
                     {
                         foreach (XmlNode nodel in node)
                         {
@@ -52,10 +52,6 @@ namespace Webradio2
                                 }
                                 catch
                                 {
-                                    // This instance is never used; only the default font is
-                                    // assigned.
-                                    Fonts.RadioFont radioFont =
-                                        new Fonts.RadioFont();
                                     frm.ScreenFont = frm.GetDefaultFont;
                                 }
                                 // Colors are stored as signed ARGB integers from ToArgb, e.g.

@@ -30,7 +30,7 @@ namespace Webradio2
             station = string.Empty;
             artist = string.Empty;
             title = string.Empty;
-            bool UrlResult = BassTags.BASS_TAG_GetFromURL(stream, tag_info);
+            BassTags.BASS_TAG_GetFromURL(stream, tag_info);
 
             title= tag_info.title;
             artist = tag_info.artist;

@@ -41,14 +41,10 @@ namespace Branding
             int Height = ImageSetting.Height;
             // X of the right-hand corner boxes. For Width 100: 100 - (5 + 10) = 85, so those boxes
             // span 85..95 and leave a 5 pixel margin.
-            int RectRight = Convert.ToInt32(Width - (X + CornerSize.Width));
-            int RectBottom = Convert.ToInt32(Height - (Y + CornerSize.Height));
-            // Width minus RectRight is always X + CornerSize.Width, 15 pixels, whatever the size.
-            int RectBottomOffset = Convert.ToInt32(Width - RectRight);
-            int OffSetToplBottom = Convert.ToInt32(Height - RectBottom);
+            int RectRight = Width - (X + CornerSize.Width);
+            int RectBottom = Height - (Y + CornerSize.Height);
             float ArcSweep = 90F;
-            Bitmap Image = null;
-            Image = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
+            Bitmap Image = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
             SolidBrush CornerBrush;
             Color FillColor;
             Graphics g = Graphics.FromImage(Image);

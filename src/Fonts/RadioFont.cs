@@ -42,12 +42,12 @@ namespace Webradio2.Fonts {
 		/// when the start command points FONTCONFIG_FILE at the project's fonts.conf.
 		/// </summary>
 		Font NewFont(int size, FontStyle style) {
-			Font font = new Font(pfc.Families[0], (float)size, style);
+			Font font = new Font(pfc.Families[0], size, style);
 			try {
 				font.GetHeight();
 				return font;
 			} catch(ArgumentException) {
-				return new Font(pfc.Families[0].Name, (float)size, style);
+				return new Font(pfc.Families[0].Name, size, style);
 			}
 		}
 	}
